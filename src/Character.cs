@@ -1,0 +1,553 @@
+using UnityEngine;
+
+public partial class Character : MonoBehaviour
+{
+    /// <summary>
+    /// Shows one still body from warriorDemonArrowKniveSprites[number], so number must be a valid
+    /// index of that array. The body does not move.
+    /// </summary>
+    void SetDemonWarriorArrowKniveDeath(int number)
+    {
+        demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().sprite = warriorDemonArrowKniveSprites[number];
+        characterMainSprite.SetActive(false);
+        demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+        demonWarriorArrowKniveBody.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+        demonWarriorArrowKniveBody.SetActive(true);
+
+        // The body stays fully visible for 0.3 s, then fades over 0.3 s, and is gone 0.6 s after
+        // the call.
+        LeanTween.alpha(demonWarriorArrowKniveBody, 0f, 0.3f).setDelay(0.3f);
+    }
+
+    void SetDemonExplosionDeath(int demonType)
+    {
+        // Sprites for demonType n sit at 8n+4 to 8n+7, so 2 gives 20 to 23. Type 4 needs at least
+        // 40 entries. Any other value leaves each part with whatever sprite it last held.
+        if(demonType == 0)
+        {
+            demonBodyPart5.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[4];
+            demonBodyPart6.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[5];
+            demonBodyPart7.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[6];
+            demonBodyPart8.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[7];
+        }
+        if (demonType == 1)
+        {
+            demonBodyPart5.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[12];
+            demonBodyPart6.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[13];
+            demonBodyPart7.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[14];
+            demonBodyPart8.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[15];
+        }
+        if (demonType == 2)
+        {
+            demonBodyPart5.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[20];
+            demonBodyPart6.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[21];
+            demonBodyPart7.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[22];
+            demonBodyPart8.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[23];
+        }
+        if (demonType == 3)
+        {
+            demonBodyPart5.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[28];
+            demonBodyPart6.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[29];
+            demonBodyPart7.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[30];
+            demonBodyPart8.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[31];
+        }
+        if (demonType == 4)
+        {
+            demonBodyPart5.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[36];
+            demonBodyPart6.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[37];
+            demonBodyPart7.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[38];
+            demonBodyPart8.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[39];
+        }
+
+        // Hidden before the parts are shown, so the whole body and its pieces are not drawn
+        // together.
+        characterMainSprite.SetActive(false);
+
+        Random.Range(0, 2);
+
+        // The parts are reused from earlier deaths, and those fades left them fully transparent.
+        // LeanTween.alpha starts from the current alpha, so without this reset the fade would run
+        // from 0 to 0 and the parts would never show.
+        demonBodyPart5.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+        demonBodyPart6.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+        demonBodyPart7.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+        demonBodyPart8.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+        // Earlier tweens leave each part at its last end point and angle, so position and rotation
+        // are put back before the new move starts. All four start from the same local point so
+        // they burst from one spot.
+        demonBodyPart5.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+        demonBodyPart6.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+        demonBodyPart7.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+        demonBodyPart8.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+        demonBodyPart5.transform.localRotation = Quaternion.identity;
+        demonBodyPart6.transform.localRotation = Quaternion.identity;
+        demonBodyPart7.transform.localRotation = Quaternion.identity;
+        demonBodyPart8.transform.localRotation = Quaternion.identity;
+
+        demonBodyPart5.SetActive(true);
+        demonBodyPart6.SetActive(true);
+        demonBodyPart7.SetActive(true);
+        demonBodyPart8.SetActive(true);
+
+        // Part 5 moves from (-1.6, 2.6) to (-29.6, 29.8), a shift of (-28, 27.2) in 0.4 s. The
+        // other three go to their own fixed end points, and part 8 ends below the start.
+        LeanTween.moveLocal(demonBodyPart5, new Vector3(-29.6f, 29.8f, 0f), 0.4f);
+        LeanTween.moveLocal(demonBodyPart6, new Vector3(22.4f, 28.8f, 0f), 0.4f);
+        LeanTween.moveLocal(demonBodyPart7, new Vector3(-7.6f, 13.3f, 0f), 0.4f);
+        LeanTween.moveLocal(demonBodyPart8, new Vector3(-27.2f, -22f, 0f), 0.4f);
+
+        // Starting from the identity set above, each part turns to a fixed z angle. The signs
+        // alternate, so neighbouring pieces spin opposite ways.
+        LeanTween.rotateLocal(demonBodyPart5, new Vector3(0f, 0f, 26.2f), 0.4f);
+        LeanTween.rotateLocal(demonBodyPart6, new Vector3(0f, 0f, -28.78f), 0.4f);
+        LeanTween.rotateLocal(demonBodyPart7, new Vector3(0f, 0f, 18.16f), 0.4f);
+        LeanTween.rotateLocal(demonBodyPart8, new Vector3(0f, 0f, -22.22f), 0.4f);
+
+        // Each fade starts 0.2 s in and lasts 0.3 s, ending at 0.5 s. The parts fade over the last
+        // 0.2 s of the 0.4 s flight, then sit invisible at their end points for another 0.1 s.
+        LeanTween.alpha(demonBodyPart5, 0f, 0.3f).setDelay(0.2f);
+        LeanTween.alpha(demonBodyPart6, 0f, 0.3f).setDelay(0.2f);
+        LeanTween.alpha(demonBodyPart7, 0f, 0.3f).setDelay(0.2f);
+        LeanTween.alpha(demonBodyPart8, 0f, 0.3f).setDelay(0.2f);
+    }
+
+
+    /// <summary>
+    /// Picks one of two splits at random: parts 1 and 2 with sprites 8 and 9, or parts 3 and 4 with
+    /// 10 and 11. The witch, riser and master deaths below follow the same pattern with 16 to 19,
+    /// 24 to 27 and 32 to 35. With the explosion sets, indices 4 to 39 of demonsMeleeDeathSprites
+    /// are all used by these methods.
+    /// </summary>
+    void SetDemonArcherDeath()
+    {
+        characterMainSprite.SetActive(false);
+
+        // Integer Random.Range excludes its upper bound, so the result is 0 or 1 and exactly one
+        // of the two branches below runs.
+        int chooseType = Random.Range(0, 2);
+
+        if(chooseType == 0)
+        {
+            demonBodyPart1.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[8];
+            demonBodyPart2.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[9];
+
+            demonBodyPart1.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart2.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart1.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart2.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart1.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart1.SetActive(true);
+            demonBodyPart2.SetActive(true);
+
+            // Only part 1 moves: it rises 27.4 units to y 30 while turning 20 degrees. Part 2
+            // stays where it was placed and only fades.
+            LeanTween.moveLocal(demonBodyPart1, new Vector3(-1.6f, 30f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart1, new Vector3(0f, 0f, 20f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart1, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart2, 0f, 0.3f).setDelay(0.2f);
+        }
+
+
+        if (chooseType == 1)
+        {
+            demonBodyPart3.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[10];
+            demonBodyPart4.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[11];
+
+            demonBodyPart3.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart4.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart3.transform.localRotation = Quaternion.identity;
+            demonBodyPart4.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart3.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart4.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart3.SetActive(true);
+            demonBodyPart4.SetActive(true);
+
+            // The end points x -12 and 12 are mirrored about the local origin, not the start x of
+            // -1.6. So part 3 travels 10.4 units and part 4 travels 13.6, turning 10 and -10
+            // degrees.
+            LeanTween.moveLocal(demonBodyPart3, new Vector3(-12f, 2.2f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart4, new Vector3(12f, 2.2f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart3, new Vector3(0f, 0f, 10f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart4, new Vector3(0f, 0f, -10f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart3, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart4, 0f, 0.3f).setDelay(0.2f);
+        }
+    }
+
+    void SetDemonWitchDeath()
+    {
+        characterMainSprite.SetActive(false);
+
+        int chooseType = Random.Range(0, 2);
+
+        if (chooseType == 0)
+        {
+            demonBodyPart1.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[16];
+            demonBodyPart2.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[17];
+
+            demonBodyPart1.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart2.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart1.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart2.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart1.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart1.SetActive(true);
+            demonBodyPart2.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart1, new Vector3(-1.6f, 30f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart1, new Vector3(0f, 0f, 20f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart1, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart2, 0f, 0.3f).setDelay(0.2f);
+        }
+
+
+        if (chooseType == 1)
+        {
+            demonBodyPart3.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[18];
+            demonBodyPart4.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[19];
+
+            demonBodyPart3.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart4.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart3.transform.localRotation = Quaternion.identity;
+            demonBodyPart4.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart3.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart4.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart3.SetActive(true);
+            demonBodyPart4.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart3, new Vector3(-12f, 2.2f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart4, new Vector3(12f, 2.2f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart3, new Vector3(0f, 0f, 10f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart4, new Vector3(0f, 0f, -10f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart3, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart4, 0f, 0.3f).setDelay(0.2f);
+        }
+    }
+
+    void SetDemonWitchRiserDeath()
+    {
+        characterMainSprite.SetActive(false);
+
+        int chooseType = Random.Range(0, 2);
+
+        if (chooseType == 0)
+        {
+            demonBodyPart1.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[24];
+            demonBodyPart2.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[25];
+
+            demonBodyPart1.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart2.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart1.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart2.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart1.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart1.SetActive(true);
+            demonBodyPart2.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart1, new Vector3(-1.6f, 30f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart1, new Vector3(0f, 0f, 20f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart1, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart2, 0f, 0.3f).setDelay(0.2f);
+        }
+
+
+        if (chooseType == 1)
+        {
+            demonBodyPart3.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[26];
+            demonBodyPart4.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[27];
+
+            demonBodyPart3.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart4.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart3.transform.localRotation = Quaternion.identity;
+            demonBodyPart4.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart3.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart4.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart3.SetActive(true);
+            demonBodyPart4.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart3, new Vector3(-12f, 2.2f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart4, new Vector3(12f, 2.2f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart3, new Vector3(0f, 0f, 10f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart4, new Vector3(0f, 0f, -10f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart3, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart4, 0f, 0.3f).setDelay(0.2f);
+        }
+    }
+
+    void SetDemonMasterDeath()
+    {
+        characterMainSprite.SetActive(false);
+
+        int chooseType = Random.Range(0, 2);
+
+        if (chooseType == 0)
+        {
+            demonBodyPart1.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[32];
+            demonBodyPart2.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[33];
+
+            demonBodyPart1.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart2.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart1.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart2.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart1.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart1.SetActive(true);
+            demonBodyPart2.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart1, new Vector3(-1.6f, 30f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart1, new Vector3(0f, 0f, 20f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart1, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart2, 0f, 0.3f).setDelay(0.2f);
+        }
+
+
+        if (chooseType == 1)
+        {
+            demonBodyPart3.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[34];
+            demonBodyPart4.GetComponent<SpriteRenderer>().sprite = demonsMeleeDeathSprites[35];
+
+            demonBodyPart3.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart4.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart3.transform.localRotation = Quaternion.identity;
+            demonBodyPart4.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart3.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart4.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart3.SetActive(true);
+            demonBodyPart4.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart3, new Vector3(-12f, 2.2f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart4, new Vector3(12f, 2.2f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart3, new Vector3(0f, 0f, 10f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart4, new Vector3(0f, 0f, -10f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart3, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart4, 0f, 0.3f).setDelay(0.2f);
+        }
+    }
+
+    /// <summary>
+    /// typeOfDeath 1 is melee, 2 arrow, 3 knife and 4 fire. The weapon is hidden for any value, but
+    /// the main sprite is hidden only for 1 to 4. Any other value leaves the body visible with no
+    /// effect.
+    /// </summary>
+    void SetPossessedManDeath(int typeOfDeath)
+    {
+        characterWeaponSprite.SetActive(false);
+        // melee
+		if(typeOfDeath == 1)
+		{
+            characterMainSprite.SetActive(false);
+
+            int chooseType = Random.Range(0, 2);
+            if (chooseType == 0)
+            {
+                // Here the pair order is the reverse of the demon deaths: sprites 2 and 3 go on
+                // parts 1 and 2, and 0 and 1 go on parts 3 and 4.
+                demonBodyPart1.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[2];
+                demonBodyPart2.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[3];
+
+                demonBodyPart1.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+                demonBodyPart2.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+                demonBodyPart1.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+                demonBodyPart2.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+                demonBodyPart1.transform.localRotation = Quaternion.identity;
+
+                demonBodyPart1.SetActive(true);
+                demonBodyPart2.SetActive(true);
+
+                LeanTween.moveLocal(demonBodyPart1, new Vector3(-1.6f, 30f, 0f), 0.4f);
+
+                LeanTween.rotateLocal(demonBodyPart1, new Vector3(0f, 0f, 20f), 0.4f);
+
+                LeanTween.alpha(demonBodyPart1, 0f, 0.3f).setDelay(0.2f);
+                LeanTween.alpha(demonBodyPart2, 0f, 0.3f).setDelay(0.2f);
+            }
+
+
+            if (chooseType == 1)
+            {
+                demonBodyPart3.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[0];
+                demonBodyPart4.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[1];
+
+                demonBodyPart3.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+                demonBodyPart4.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+                demonBodyPart3.transform.localRotation = Quaternion.identity;
+                demonBodyPart4.transform.localRotation = Quaternion.identity;
+
+                demonBodyPart3.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+                demonBodyPart4.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+                demonBodyPart3.SetActive(true);
+                demonBodyPart4.SetActive(true);
+
+                LeanTween.moveLocal(demonBodyPart3, new Vector3(-12f, 2.2f, 0f), 0.4f);
+                LeanTween.moveLocal(demonBodyPart4, new Vector3(12f, 2.2f, 0f), 0.4f);
+
+                LeanTween.rotateLocal(demonBodyPart3, new Vector3(0f, 0f, 10f), 0.4f);
+                LeanTween.rotateLocal(demonBodyPart4, new Vector3(0f, 0f, -10f), 0.4f);
+
+                LeanTween.alpha(demonBodyPart3, 0f, 0.3f).setDelay(0.2f);
+                LeanTween.alpha(demonBodyPart4, 0f, 0.3f).setDelay(0.2f);
+            }
+           
+        }
+		// arrow
+		if(typeOfDeath == 2)
+		{
+            // Arrow uses sprite 5 and knife uses sprite 4. Fire below uses 6 to 9, so
+            // possessedMenDeathSprites needs at least 10 entries.
+            demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[5];
+            characterMainSprite.SetActive(false);
+            demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonWarriorArrowKniveBody.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonWarriorArrowKniveBody.SetActive(true);
+
+            LeanTween.alpha(demonWarriorArrowKniveBody, 0f, 0.3f).setDelay(0.3f);
+        }
+		// knive
+		if(typeOfDeath == 3)
+		{
+            demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[4];
+            characterMainSprite.SetActive(false);
+            demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonWarriorArrowKniveBody.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonWarriorArrowKniveBody.SetActive(true);
+
+            LeanTween.alpha(demonWarriorArrowKniveBody, 0f, 0.3f).setDelay(0.3f);
+        }
+		// fire
+		if(typeOfDeath == 4)
+		{
+            // Fire repeats the four-part burst of SetDemonExplosionDeath with the same paths,
+            // angles and timing, using these sprites.
+            demonBodyPart5.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[6];
+            demonBodyPart6.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[7];
+            demonBodyPart7.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[8];
+            demonBodyPart8.GetComponent<SpriteRenderer>().sprite = possessedMenDeathSprites[9];
+
+            characterMainSprite.SetActive(false);
+
+            demonBodyPart5.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart6.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart7.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            demonBodyPart8.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+
+            demonBodyPart5.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart6.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart7.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+            demonBodyPart8.transform.localPosition = new Vector3(-1.6f, 2.6f, 0f);
+
+            demonBodyPart5.transform.localRotation = Quaternion.identity;
+            demonBodyPart6.transform.localRotation = Quaternion.identity;
+            demonBodyPart7.transform.localRotation = Quaternion.identity;
+            demonBodyPart8.transform.localRotation = Quaternion.identity;
+
+            demonBodyPart5.SetActive(true);
+            demonBodyPart6.SetActive(true);
+            demonBodyPart7.SetActive(true);
+            demonBodyPart8.SetActive(true);
+
+            LeanTween.moveLocal(demonBodyPart5, new Vector3(-29.6f, 29.8f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart6, new Vector3(22.4f, 28.8f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart7, new Vector3(-7.6f, 13.3f, 0f), 0.4f);
+            LeanTween.moveLocal(demonBodyPart8, new Vector3(-27.2f, -22f, 0f), 0.4f);
+
+            LeanTween.rotateLocal(demonBodyPart5, new Vector3(0f, 0f, 26.2f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart6, new Vector3(0f, 0f, -28.78f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart7, new Vector3(0f, 0f, 18.16f), 0.4f);
+            LeanTween.rotateLocal(demonBodyPart8, new Vector3(0f, 0f, -22.22f), 0.4f);
+
+            LeanTween.alpha(demonBodyPart5, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart6, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart7, 0f, 0.3f).setDelay(0.2f);
+            LeanTween.alpha(demonBodyPart8, 0f, 0.3f).setDelay(0.2f);
+        }
+    }
+    /// <summary>
+    /// typeOfDamage 1 is melee, 2 arrow and 5 fire. Any other value still fades the gear and the
+    /// music but plays no body effect.
+    /// </summary>
+    void DeathPlayerFadeOut(int typeOfDamage)
+    {
+        // Shadow, weapon and shield fade over 0.1 s, well before the half-second music fade ends.
+        // The wings are hidden at once instead of fading.
+        LeanTween.alpha(characterShadowSprite, 0f, 0.1f);
+        LeanTween.alpha(characterWeaponSprite, 0f, 0.1f);
+        LeanTween.alpha(characterShieldSprite, 0f, 0.1f);
+
+        characterWingLeft.SetActive(false);
+        characterWingRight.SetActive(false);
+        //melee
+        if(typeOfDamage == 1)
+        {
+            SetDeathByMeleePlayer();
+        }
+        //arrow
+        if (typeOfDamage == 2)
+        {
+            SetDeathByArrowPlayer();
+        }
+        // fire
+        if (typeOfDamage == 5)
+        {
+            SetDeathByFirePlayer();
+        }
+
+        // Each track is checked on its own, so if more than one is playing, all of them fade. The
+        // fades run as coroutines on this character, so they stop early if this object is
+        // deactivated or destroyed within the half second.
+        if (gameManager.normalLevelsMusic.isPlaying)
+        {
+            StartCoroutine(gameManager.FadeOut(gameManager.normalLevelsMusic, 0.5f));
+        }
+        if (gameManager.hardLevelsMusic.isPlaying)
+        {
+            StartCoroutine(gameManager.FadeOut(gameManager.hardLevelsMusic, 0.5f));
+        }
+        if (gameManager.bossLevelMusic.isPlaying)
+        {
+            StartCoroutine(gameManager.FadeOut(gameManager.bossLevelMusic, 0.5f));
+        }
+    }
+}

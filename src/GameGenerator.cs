@@ -1,0 +1,617 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Gamelogic;
+using Gamelogic.Grids;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class GameGenerator : GridBehaviour<FlatHexPoint>
+{
+    /// <summary>
+    /// Polls once per frame until no spawned NPC still has canAction false, then sets
+    /// lastCharacterCompletedAction. NPCs with hasSpawn false are ignored, and an empty NpcList
+    /// finishes after one frame.
+    /// </summary>
+    private IEnumerator CheckForAllEnemiesCompletedAction()
+    {
+        var canGetOut = true;
+        for (var a = 0; a < NpcList.Count; a++)
+        {
+            if (NpcList[a].GetComponent<Character>().hasSpawn == true &&
+                NpcList[a].GetComponent<Character>().canAction == false) canGetOut = false;
+        }
+
+        // The yield must come before the restart. StartCoroutine runs the new instance
+        // synchronously up to its first yield, so without it the restart would recurse within one
+        // frame with no limit.
+        yield return null;
+
+        if (canGetOut == false)
+        {
+            // Restarted by name, so renaming the method breaks the wait without any compile error.
+            StartCoroutine("CheckForAllEnemiesCompletedAction");
+        }
+
+        else
+        {
+            lastCharacterCompletedAction = true;
+        }
+    }
+
+
+    /// <summary>
+    /// Runs one turn for one NPC. wasAbleToAttackPlayer makes each kind take exactly one action: an
+    /// attack, a spell, a summon, a jump or a move. Kinds outside 1–11 do nothing here and leave
+    /// canAction unchanged.
+    /// </summary>
+    private void NpcBehaviour(GameObject thisNPC)
+    {
+        var wasAbleToAttackPlayer = false;
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 1)
+        {
+            if (IsPlayerNear(thisNPC) && wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().ActionAttackCharacter(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCFunction(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 2)
+        {
+            if (IsPlayerInRange(thisNPC) && wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().FireNormalArrow(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCHunter(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 3)
+        {
+            if (IsPlayerInRangeOfWarlock(thisNPC) && wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().FireMagicWarlock(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCWarlock(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 4)
+        {
+            // Summons only when the timer has reached 2 and a free spawn point exists. Otherwise
+            // it walks the way the warlock does.
+            if (thisNPC.GetComponent<Character>().GetSpawnDemonTimer() >= 2 && wasAbleToAttackPlayer == false &&
+                HasPointsToSpawn(thisNPC))
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCWarlock(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 5)
+        {
+            if (isPlayerInRangeOfDemonMaster(thisNPC) && wasAbleToAttackPlayer == false &&
+                thisNPC.GetComponent<Character>().GetSpawnDemonTimer() >= 2)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().ThrowDemonMasterSpell(GetNeighbourPointOfPlayerInDemonMasterRange());
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCWarlock(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 6)
+        {
+            if (IsPlayerInRangeOfDemonBoss1(thisNPC) && wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().FireBossWeapon1(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCDemonBoss1(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 7)
+        {
+            if (IsPlayerNear(thisNPC) && wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().ActionAttackCharacter(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCFunction(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 8)
+        {
+            // Only at a timer of 4 or more. UnityEngine.Random.Range with ints excludes the
+            // maximum, so Range(0, 2) yields 0 or 1, a 50/50 choice between summoning and jumping.
+            if (wasAbleToAttackPlayer == false && thisNPC.GetComponent<Character>().GetSpawnDemonTimer() >= 4)
+            {
+                var random3 = UnityEngine.Random.Range(0, 2);
+                if (random3 == 0)
+                {
+                    wasAbleToAttackPlayer = true;
+                    thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
+                }
+                else
+                {
+                    wasAbleToAttackPlayer = true;
+                    thisNPC.GetComponent<Character>()
+                        .JumpTo(GetPointToJumpBoss3(thisNPC.GetComponent<Character>().currentPositionCell));
+                }
+            }
+
+
+            if (wasAbleToAttackPlayer == false && IsPlayerInRangeOfDemonBoss1(thisNPC))
+            {
+                // Range(0, 3) yields 0, 1 or 2, so each of the three ranged attacks has a
+                // one-in-three chance.
+                var random = UnityEngine.Random.Range(0, 3);
+
+                if (random == 0)
+                {
+                    wasAbleToAttackPlayer = true;
+                    thisNPC.GetComponent<Character>().FireBossWeapon1(Player1);
+                }
+
+                if (random == 1)
+                {
+                    wasAbleToAttackPlayer = true;
+                    thisNPC.GetComponent<Character>().ThrowDemonMasterSpell(GetNeighbourPointOfPlayerInDemonMasterRange());
+                }
+
+                if (random == 2)
+                {
+                    wasAbleToAttackPlayer = true;
+                    thisNPC.GetComponent<Character>().FireMagicWarlock(Player1);
+                }
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCFunction(thisNPC);
+            }
+        }
+
+        // This kind never acts. Setting canAction marks its turn as finished so the completion
+        // wait can end.
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 9 && wasAbleToAttackPlayer == false)
+        {
+            wasAbleToAttackPlayer = true;
+            thisNPC.GetComponent<Character>().canAction = true;
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 10)
+        {
+            if (wasAbleToAttackPlayer == false && thisNPC.GetComponent<Character>().GetSpawnDemonTimer() >= 4)
+            {
+                var randomIndex = UnityEngine.Random.Range(0, 2);
+
+                // At hex distance 2 or more it casts at the player. When adjacent (distance 0 or
+                // 1) it summons four times instead.
+                if (thisNPC.GetComponent<Character>().currentPositionCell.DistanceFrom
+                        (Player1.GetComponent<Character>().currentPositionCell) >= 2)
+                {
+                    if (randomIndex == 0 || randomIndex == 1 || randomIndex == 2)
+                    {
+                        wasAbleToAttackPlayer = true;
+                        thisNPC.GetComponent<Character>()
+                            .ThrowDemonMasterSpell(GetNeighbourPointOfPlayerInDemonMasterRange());
+                    }
+                }
+
+                else
+                {
+                    wasAbleToAttackPlayer = true;
+
+                    // Each call picks its own random spawn point.
+                    thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
+                    thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
+                    thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
+                    thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
+                }
+            }
+
+
+            if (wasAbleToAttackPlayer == false && IsPlayerInRangeOfDemonBoss1(thisNPC))
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().FireBossWitchWeapon(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCDemonBoss1(thisNPC);
+            }
+        }
+
+        if (thisNPC.GetComponent<Character>().typeOfCharacter == 11)
+        {
+            // Jumps next to the player only from exactly 3 cells away. At any other distance it
+            // falls through to melee or walking.
+            if (wasAbleToAttackPlayer == false
+                && thisNPC.GetComponent<Character>().currentPositionCell.DistanceFrom
+                    (Player1.GetComponent<Character>().currentPositionCell) == 3
+                && HasEmptySpaceNearPlayer())
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().JumpTo(GetNeighbourPointOfPlayer());
+            }
+
+            if (IsPlayerNear(thisNPC) && wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                thisNPC.GetComponent<Character>().ActionAttackCharacter(Player1);
+            }
+
+            if (wasAbleToAttackPlayer == false)
+            {
+                wasAbleToAttackPlayer = true;
+                MoveNPCFunction(thisNPC);
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Walks toward the player's own cell. The player's cell is allowed as a path node through
+    /// IsCellAccessibleWithPlayerInIt.
+    /// </summary>
+    private void MoveNPCFunction(GameObject thisNPC)
+    {
+        var haveMoved = false;
+
+        var playerPosition = Player1.GetComponent<Character>().currentPositionCell;
+
+        // The first AStar, with unit costs, only tests reachability, and null means no path. The
+        // second, with zero step cost and a hex-distance heuristic, builds the path that is handed
+        // to SetMoveCharacter.
+        if (IsCellAccessibleWithPlayerInIt(grid[playerPosition]))
+            if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                , playerPosition, (p, p2) => 1
+                , IsCellAccessibleWithPlayerInIt, (p, p2) => 1) != null)
+            {
+                var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                    , playerPosition, (p, p2) => 0
+                    , IsCellAccessibleWithPlayerInIt, (p, p2) => p.DistanceFrom(p2));
+
+                thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                haveMoved = true;
+            }
+
+        if (haveMoved == false)
+        {
+            // Fallback: tries the neighbouring cells in random order and moves to the first one
+            // that is accessible and reachable.
+            var bufferListPoint = new List<FlatHexPoint>();
+            foreach (var p in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+                bufferListPoint.Add(p);
+
+            bufferListPoint.Shuffle();
+
+            foreach (var ps in bufferListPoint)
+            {
+                if (IsCellAccessible(grid[ps]))
+                    if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                        , ps, (p, p2) => 1
+                        , IsCellAccessible, (p, p2) => 1) != null)
+                    {
+                        var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                            , ps, (p, p2) => 0
+                            , IsCellAccessible, (p, p2) => p.DistanceFrom(p2));
+
+                        thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                        haveMoved = true;
+                        break;
+                    }
+            }
+        }
+
+        // If no move was started, the turn is marked done here. Otherwise a spawned NPC left with
+        // canAction false would keep CheckForAllEnemiesCompletedAction waiting.
+        if (!haveMoved) thisNPC.GetComponent<Character>().canAction = true;
+    }
+
+    /// <summary>
+    /// Heads for the ranged point chosen by GetPlayerNearestRangedPoint rather than the player's
+    /// cell. That target must pass IsCellAccessible, not the player-inclusive check.
+    /// </summary>
+    private void MoveNPCHunter(GameObject thisNPC)
+    {
+        var haveMoved = false;
+
+        // When PlayerRangedListPoint is empty, no target is sought and only the random step is
+        // tried.
+        if (PlayerRangedListPoint.Count != 0)
+        {
+            var playerPosition = GetPlayerNearestRangedPoint(thisNPC);
+
+            if (IsCellAccessible(grid[playerPosition]))
+                if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                    , playerPosition, (p, p2) => 1
+                    , IsCellAccessible, (p, p2) => 1) != null)
+                {
+                    var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                        , playerPosition, (p, p2) => 0
+                        , IsCellAccessible, (p, p2) => p.DistanceFrom(p2));
+
+                    thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                    haveMoved = true;
+                }
+        }
+
+
+        if (haveMoved == false)
+        {
+            var bufferListPoint = new List<FlatHexPoint>();
+            foreach (var p in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+                bufferListPoint.Add(p);
+
+            bufferListPoint.Shuffle();
+
+            foreach (var ps in bufferListPoint)
+            {
+                if (IsCellAccessible(grid[ps]))
+                    if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                        , ps, (p, p2) => 1
+                        , IsCellAccessible, (p, p2) => 1) != null)
+                    {
+                        var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                            , ps, (p, p2) => 0
+                            , IsCellAccessible, (p, p2) => p.DistanceFrom(p2));
+
+                        thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                        haveMoved = true;
+                        break;
+                    }
+            }
+        }
+
+        if (!haveMoved) thisNPC.GetComponent<Character>().canAction = true;
+    }
+
+    private void MoveNPCWarlock(GameObject thisNPC)
+    {
+        var haveMoved = false;
+
+        // Also gated on PlayerRangedListPoint, but the target comes from
+        // GetPlayerNearestRangedWarlockPoint.
+        if (PlayerRangedListPoint.Count != 0)
+        {
+            var playerPosition = GetPlayerNearestRangedWarlockPoint(thisNPC);
+
+            if (IsCellAccessible(grid[playerPosition]))
+                if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                    , playerPosition, (p, p2) => 1
+                    , IsCellAccessible, (p, p2) => 1) != null)
+                {
+                    var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                        , playerPosition, (p, p2) => 0
+                        , IsCellAccessible, (p, p2) => p.DistanceFrom(p2));
+
+                    thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                    haveMoved = true;
+                }
+        }
+
+
+        if (haveMoved == false)
+        {
+            var bufferListPoint = new List<FlatHexPoint>();
+            foreach (var p in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+                bufferListPoint.Add(p);
+
+            bufferListPoint.Shuffle();
+
+            foreach (var ps in bufferListPoint)
+            {
+                if (IsCellAccessible(grid[ps]))
+                    if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                        , ps, (p, p2) => 1
+                        , IsCellAccessible, (p, p2) => 1) != null)
+                    {
+                        var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                            , ps, (p, p2) => 0
+                            , IsCellAccessible, (p, p2) => p.DistanceFrom(p2));
+
+                        thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                        haveMoved = true;
+                        break;
+                    }
+            }
+        }
+
+        if (!haveMoved) thisNPC.GetComponent<Character>().canAction = true;
+    }
+
+    /// <summary>
+    /// Follows the same steps as MoveNPCFunction: a path to the player's cell, then a random
+    /// reachable neighbour, then marking the turn done.
+    /// </summary>
+    private void MoveNPCDemonBoss1(GameObject thisNPC)
+    {
+        var haveMoved = false;
+
+        var playerPosition = Player1.GetComponent<Character>().currentPositionCell;
+
+        if (IsCellAccessibleWithPlayerInIt(grid[playerPosition]))
+            if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                , playerPosition, (p, p2) => 1
+                , IsCellAccessibleWithPlayerInIt, (p, p2) => 1) != null)
+            {
+                var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                    , playerPosition, (p, p2) => 0
+                    , IsCellAccessibleWithPlayerInIt, (p, p2) => p.DistanceFrom(p2));
+
+                thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                haveMoved = true;
+            }
+
+        if (haveMoved == false)
+        {
+            var bufferListPoint = new List<FlatHexPoint>();
+            foreach (var p in grid.GetNeighbors(thisNPC.GetComponent<Character>().currentPositionCell))
+                bufferListPoint.Add(p);
+
+            bufferListPoint.Shuffle();
+
+            foreach (var ps in bufferListPoint)
+            {
+                if (IsCellAccessible(grid[ps]))
+                    if (Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                        , ps, (p, p2) => 1
+                        , IsCellAccessible, (p, p2) => 1) != null)
+                    {
+                        var results = Algorithms.AStar(grid, thisNPC.GetComponent<Character>().currentPositionCell
+                            , ps, (p, p2) => 0
+                            , IsCellAccessible, (p, p2) => p.DistanceFrom(p2));
+
+                        thisNPC.GetComponent<Character>().SetMoveCharacter(results);
+                        haveMoved = true;
+                        break;
+                    }
+            }
+        }
+
+        if (!haveMoved) thisNPC.GetComponent<Character>().canAction = true;
+    }
+
+    /// <summary>
+    /// Only Player1 is checked. A health of exactly 0 counts as dead.
+    /// </summary>
+    private bool ArePlayersAlive()
+    {
+        if (Player1.GetComponent<Character>().healthPoints > 0) return true;
+
+        return false;
+    }
+
+    /// <summary>
+    /// True when thisPoint is adjacent to Player1's cell. The player's own cell gives false.
+    /// </summary>
+    private bool PointIsMyNeighbour(FlatHexPoint thisPoint)
+    {
+        foreach (var p in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
+            if (thisPoint.Equals(p))
+                return true;
+
+        return false;
+    }
+
+    /// <summary>
+    /// NPCs with hasSpawn false do not occupy a cell, even when their currentPositionCell matches.
+    /// </summary>
+    public bool HasEnemyInPointAndSpawned(FlatHexPoint thisPoint)
+    {
+        for (var a = 0; a < NpcList.Count; a++)
+            if (NpcList[a].GetComponent<Character>().currentPositionCell.Equals(thisPoint) &&
+                NpcList[a].GetComponent<Character>().hasSpawn == true)
+                return true;
+
+        return false;
+    }
+
+    public bool HasEnemyInMyNeighbour(FlatHexPoint thisPoint)
+    {
+        foreach (var p in grid.GetNeighbors(thisPoint))
+            if (HasEnemyInPointAndSpawned(p))
+                return true;
+
+        return false;
+    }
+
+    /// <summary>
+    /// Returns Player1, not null, when no spawned NPC stands on the point, so callers must compare
+    /// the result against Player1.
+    /// </summary>
+    public GameObject ReturnEnemyNPCinPoint(FlatHexPoint thisPoint)
+    {
+        for (var a = 0; a < NpcList.Count; a++)
+            if (NpcList[a].GetComponent<Character>().currentPositionCell.Equals(thisPoint) &&
+                NpcList[a].GetComponent<Character>().hasSpawn == true)
+                return NpcList[a];
+
+        return Player1;
+    }
+
+    private bool ThePointHasEnemyNearby(FlatHexPoint thisPoint)
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Requires a WalkableNodeCell component on the cell at thisPoint.
+    /// </summary>
+    private bool IsEntrancePoint(FlatHexPoint thisPoint)
+    {
+        return grid[thisPoint].GetComponent<WalkableNodeCell>().isEntrance == true;
+    }
+
+    /// <summary>
+    /// In a training dungeon this is always true, whatever NpcList holds. Otherwise it is true only
+    /// when no NPC in the list has spawned.
+    /// </summary>
+    public bool NoEnemiesNPC()
+    {
+        if (!gameManager.IsTrainingDungeon())
+            for (var a = 0; a < NpcList.Count; a++)
+                if (NpcList[a].GetComponent<Character>().hasSpawn)
+                    return false;
+       
+
+        return true;
+    }
+
+    /// <summary>
+    /// True only when the character is on a cell adjacent to Player1. Sharing the player's cell
+    /// gives false.
+    /// </summary>
+    private bool IsPlayerNear(GameObject thisCharacter)
+    {
+        foreach (var p in grid.GetNeighbors(Player1.GetComponent<Character>().currentPositionCell))
+            if (p.Equals(thisCharacter.GetComponent<Character>().currentPositionCell))
+                return true;
+
+        return false;
+    }
+}
