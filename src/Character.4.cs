@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Gamelogic;
 using Gamelogic.Grids;
-using UnityEngine.SceneManagement;
 
 public partial class Character : MonoBehaviour
 {

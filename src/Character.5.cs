@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Gamelogic;
 using Gamelogic.Grids;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public partial class Character : MonoBehaviour

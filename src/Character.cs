@@ -2,6 +2,106 @@ using UnityEngine;
 
 public partial class Character : MonoBehaviour
 {
+    // kind and state
+    public bool isPlayer;
+    public int typeOfCharacter;
+    public int healthPoints;
+    public int maxHealthPoints;
+    public bool hasSpawn;
+    public bool canAction = true;
+    public bool isStunned;
+    public int stunTimer;
+    public int spawnDemonTimer;
+    public Gamelogic.Grids.FlatHexPoint currentPositionCell;
+    private int demonSlayerCounter;
+
+    // managers, found in Awake
+    private GameManager gameManager;
+    private GameGenerator gameGenerator;
+
+    // sprites
+    public GameObject characterMainSprite;
+    public GameObject characterShadowSprite;
+    public GameObject characterShieldSprite;
+    public GameObject characterWeaponSprite;
+    public GameObject characterMagicShieldSprite;
+    public GameObject characterWingLeft;
+    public GameObject characterWingRight;
+    public Sprite[] characterSprites;
+    public Sprite[] heroSprites;
+    public Sprite[] shieldSprites;
+    public Sprite[] swordSprites;
+    public Sprite[] boltSprites;
+
+    // body parts and deaths
+    public GameObject heroBodyPart1;
+    public GameObject heroBodyPart2;
+    public GameObject heroBodyPart3;
+    public GameObject heroBodyPart4;
+    public GameObject demonBodyPart1;
+    public GameObject demonBodyPart2;
+    public GameObject demonBodyPart3;
+    public GameObject demonBodyPart4;
+    public GameObject demonBodyPart5;
+    public GameObject demonBodyPart6;
+    public GameObject demonBodyPart7;
+    public GameObject demonBodyPart8;
+    public GameObject demonWarriorArrowKniveBody;
+    public Sprite[] heroDeathSprites;
+    public Sprite[] demonsMeleeDeathSprites;
+    public Sprite[] possessedMenDeathSprites;
+    public Sprite[] warriorDemonArrowKniveSprites;
+
+    // weapons and effects
+    public GameObject characterArrowShoot;
+    public GameObject characterCrossbowBolt;
+    public GameObject characterKniveThrow;
+    public GameObject characterGrenadeHE;
+    public GameObject characterGrenadeHE_Effect;
+    public GameObject characterGrenadeStun;
+    public GameObject characterGrenadeStun_Effect;
+    public GameObject characterBloodEffect;
+    public GameObject characterSmokeEffect;
+    public GameObject characterStunEffect;
+    public GameObject stunByJumpEffect;
+    public GameObject smashingLandingEffect;
+    public GameObject dummyHitEffect;
+    public GameObject shieldHolyRay;
+    public GameObject warlockFireEffect;
+    public GameObject demonMasterEffect;
+    public GameObject boss1WeaponEffect;
+    public GameObject boss1WeaponProjectile;
+    public GameObject boss1WeaponExplosion;
+    public GameObject boss4WitchWeaponEffect;
+    public GameObject boss4WitchWeaponProjectile;
+    public GameObject boss4WitchWeaponExplosion;
+
+    void Awake()
+    {
+        gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
+        gameGenerator = GameObject.FindGameObjectWithTag("generator").GetComponent<GameGenerator>();
+    }
+
+    public int GetSpawnDemonTimer()
+    {
+        return spawnDemonTimer;
+    }
+
+    void ResetDemonSlayerCounter()
+    {
+        demonSlayerCounter = 0;
+    }
+
+    public void SetSortingLayer(int sortingOrder)
+    {
+        throw new System.NotImplementedException("issue 5");
+    }
+
+    public void GetHitFrom(GameObject attacker, int damage, int typeOfDamage)
+    {
+        throw new System.NotImplementedException("issue 5");
+    }
+
     /// <summary>
     /// Shows one still body from warriorDemonArrowKniveSprites[number], so number must be a valid
     /// index of that array. The body does not move.

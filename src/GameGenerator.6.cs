@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+namespace HexagonStacks;
+
 public class GameGenerator : GridBehaviour<FlatHexPoint> {
     /*
     * Hexsagons are stacked hexagons.
@@ -58,9 +60,9 @@ public class GameGenerator : GridBehaviour<FlatHexPoint> {
 
     private void PositionPlayer() {
 
-        // Skips the first columns*rows cells in row-major order before collecting up to three full
-        // stacks.
-        playerHexsagons = SearchMaximumHexagons(3, columns*rows);
+        // No cell has been visited yet, so the search collects the first three full stacks in
+        // row-major order.
+        playerHexsagons = SearchMaximumHexagons(3, 0);
 
         Debug.Log("Player positions:");
         foreach (Hexsagon hexsagon in playerHexsagons) {

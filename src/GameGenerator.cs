@@ -9,6 +9,117 @@ using UnityEngine.UI;
 
 public partial class GameGenerator : GridBehaviour<FlatHexPoint>
 {
+    // board
+    private IGrid<SpriteCell, FlatHexPoint> grid;
+    public Vector3 characterVecCompensator;
+    private GameManager gameManager;
+
+    // characters
+    public GameObject Player1;
+    public List<GameObject> NpcList = new List<GameObject>();
+    private bool lastCharacterCompletedAction;
+
+    // points in range
+    private List<FlatHexPoint> PointsInRange = new List<FlatHexPoint>();
+    private List<FlatHexPoint> PlayerPointsInRange = new List<FlatHexPoint>();
+    private List<FlatHexPoint> PointsInWarlockRange = new List<FlatHexPoint>();
+    private List<FlatHexPoint> PointsInDemonMasterRange = new List<FlatHexPoint>();
+    private List<FlatHexPoint> PointsInDemonBoss1Range = new List<FlatHexPoint>();
+    private List<FlatHexPoint> PlayerRangedListPoint = new List<FlatHexPoint>();
+    private List<FlatHexPoint> PlayerRangedWarlockListPoint = new List<FlatHexPoint>();
+
+    /// <summary>
+    /// The board is 8 cells wide; its cells are the children of this object, row by row, so child
+    /// i is the i-th point of the grid.
+    /// </summary>
+    void Awake()
+    {
+        gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
+        grid = FlatHexGrid<SpriteCell>.Rectangle(8, transform.childCount / 8);
+        var numberInGrid = 0;
+        foreach (var point in grid.ToList())
+        {
+            var cell = transform.GetChild(numberInGrid).GetComponent<SpriteCell>();
+            grid[point] = cell;
+            cell.GetComponent<WalkableNodeCell>().myFlatHexPoint = point;
+            cell.GetComponent<WalkableNodeCell>().numberInGrid = numberInGrid;
+            numberInGrid++;
+        }
+    }
+
+    public IGrid<SpriteCell, FlatHexPoint> GetGrid()
+    {
+        return grid;
+    }
+
+    /// <summary>
+    /// The player's click on a cell of the board.
+    /// </summary>
+    public void OnClick(FlatHexPoint point)
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void SetPlayerCanMove(bool canMove)
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void DoNPCTurn()
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void SetEntrancePoint()
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void StartCountingDungeonTime(int startTime)
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void StopCounting()
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public int GetDungeonTimeCounter()
+    {
+        throw new NotImplementedException("issue 6");
+    }
+
+    public void GenerateTrainingDungeon(int trainingDungeon)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void GenerateLoadedDungeon(int dungeon)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void SaveGameLevel()
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void SaveNPC()
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void LoadNPC()
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
+    public void ResetAllNPC()
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
     /// <summary>
     /// Polls once per frame until no spawned NPC still has canAction false, then sets
     /// lastCharacterCompletedAction. NPCs with hasSpawn false are ignored, and an empty NpcList

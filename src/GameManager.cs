@@ -1,8 +1,7 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
-using UnityEngine.SocialPlatforms;
 using TMPro;
 
 public partial class GameManager : MonoBehaviour
@@ -122,6 +121,15 @@ public partial class GameManager : MonoBehaviour
     private bool hasPanelOpen;
 
     public GameObject[] skillListButtons;
+
+    // ranges and loadout
+    private int crossbowRange;
+    private int kniveThrowingRange;
+    private int jumpRange;
+    private int maxLoadoutPoints;
+    private int remainingLoadoutPoints;
+    private int[] iconsShow;
+    private int[] skillListPrice;
 
     #region --------------- Skills List ---------------
 
@@ -773,5 +781,90 @@ public partial class GameManager : MonoBehaviour
         // play audio click
         clickNormalAudio.Play();
         TranslateGame(languageToSet);
+    }
+
+    void SetValues()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void TranslateGame(int language)
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void FadeMainButtonsIn()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void PutGameStuff(bool value)
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void RefreshSkillPanel()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void SetDungeon1Enemies()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void SetDungeon2Enemies()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void SetDungeon3Enemies()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    void SetDungeon4Enemies()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public void SetBlackFaderGenerateNewDungeon()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public IEnumerator FadeOut(AudioSource audioSource, float fadeTime)
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public AudioSource ChargeAudio()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public AudioSource GetFootStepAudio()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public AudioSource GetHitShieldProjectile()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public AudioSource GetProjectileImpact()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public AudioSource GetProjectileImpactForKnive()
+    {
+        throw new System.NotImplementedException("issue 8");
+    }
+
+    public AudioSource KniveThrowAudio()
+    {
+        throw new System.NotImplementedException("issue 8");
     }
 }
