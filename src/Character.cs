@@ -92,14 +92,187 @@ public partial class Character : MonoBehaviour
         demonSlayerCounter = 0;
     }
 
+    /// <summary>
+    /// Every sprite of the character, its gear and its death parts, takes the sorting order of the
+    /// cell it stands on, so it draws in the same layer order as that cell.
+    /// </summary>
     public void SetSortingLayer(int sortingOrder)
     {
-        throw new System.NotImplementedException("issue 5");
+        GameObject[] sprites = { characterMainSprite, characterShadowSprite, characterShieldSprite, characterWeaponSprite,
+            characterMagicShieldSprite, characterWingLeft, characterWingRight, heroBodyPart1, heroBodyPart2, heroBodyPart3,
+            heroBodyPart4, demonBodyPart1, demonBodyPart2, demonBodyPart3, demonBodyPart4, demonBodyPart5, demonBodyPart6,
+            demonBodyPart7, demonBodyPart8, demonWarriorArrowKniveBody };
+
+        foreach (GameObject sprite in sprites)
+        {
+            sprite.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
+        }
     }
 
+    /// <summary>
+    /// The one place damage lands. typeOfDamage is 1 melee, 2 arrow, 3 knife, 4 holy grenade blast,
+    /// 5 bolt, fire and magic, 6 holy light. Shield blocks are settled by the callers before this.
+    /// A character already at 0 health takes no more hits, so it dies only once.
+    /// </summary>
     public void GetHitFrom(GameObject attacker, int damage, int typeOfDamage)
     {
-        throw new System.NotImplementedException("issue 5");
+        if (healthPoints <= 0)
+        {
+            return;
+        }
+
+        healthPoints -= damage;
+
+        if (isPlayer)
+        {
+            // Each hit costs 10 of the hit score, which starts at 100 for every floor.
+            currentBeingHitScore -= 10;
+            gameManager.hasNotTakeDamage = false;
+            gameManager.UpdatePlayerHealth();
+
+            // Input is not handed back here: the NPC turn lets only a living player move again.
+            if (healthPoints <= 0)
+            {
+                DeathPlayerFadeOut(typeOfDamage);
+                StartCoroutine(FadeOutToDeath());
+                StartCoroutine(SetLosePanel());
+            }
+        }
+        else
+        {
+            // Bosses 1 to 4 are the kinds 6, 7, 8 and 10, as SetTypeOfCharacter pairs them.
+            if (typeOfCharacter == 6)
+            {
+                gameManager.SetBoss1Health(healthPoints);
+            }
+            if (typeOfCharacter == 7)
+            {
+                gameManager.SetBoss2Health(healthPoints);
+            }
+            if (typeOfCharacter == 8)
+            {
+                gameManager.SetBoss3Health(healthPoints);
+            }
+            if (typeOfCharacter == 10)
+            {
+                gameManager.SetBoss4Health(healthPoints);
+            }
+
+            // The training dummy (9) never dies.
+            if (healthPoints <= 0 && typeOfCharacter != 9)
+            {
+                SetEnemyDeath(typeOfDamage);
+                CountKill(attacker);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Melee, arrow and knife split a demon in two; blast, fire and holy light (4 to 6) burst it with
+    /// SetDemonExplosionDeath, whose demonType is the kind minus one. The warrior (1) has its own
+    /// still body for arrow and knife and bursts otherwise. Bosses fade out with their death sound.
+    /// The enemy then leaves its cell and stops counting as spawned.
+    /// </summary>
+    void SetEnemyDeath(int typeOfDamage)
+    {
+        bool isBurst = typeOfDamage >= 4;
+
+        switch (typeOfCharacter)
+        {
+            case 1: //warrior
+                if (typeOfDamage == 2 || typeOfDamage == 3)
+                {
+                    SetDemonWarriorArrowKniveDeath(typeOfDamage - 2);
+                }
+                else
+                {
+                    SetDemonExplosionDeath(0);
+                }
+                break;
+            case 2: //archer
+                if (isBurst) { SetDemonExplosionDeath(1); } else { SetDemonArcherDeath(); }
+                break;
+            case 3: //witch
+                if (isBurst) { SetDemonExplosionDeath(2); } else { SetDemonWitchDeath(); }
+                break;
+            case 4: //witch riser
+                if (isBurst) { SetDemonExplosionDeath(3); } else { SetDemonWitchRiserDeath(); }
+                break;
+            case 5: //demon master
+                if (isBurst) { SetDemonExplosionDeath(4); } else { SetDemonMasterDeath(); }
+                break;
+            case 6:
+            case 7:
+            case 8:
+                gameManager.bossDeathAudio.Play();
+                LeanTween.alpha(characterMainSprite, 0f, 0.5f);
+                break;
+            case 10: //witch boss
+                gameManager.witchBossDeathAudio.Play();
+                LeanTween.alpha(characterMainSprite, 0f, 0.5f);
+                break;
+            case 11: //possessed man, 4 is its fire death
+                SetPossessedManDeath(isBurst ? 4 : typeOfDamage);
+                break;
+        }
+
+        // SetTypeOfCharacter brings the shadow back when the character spawns again.
+        LeanTween.alpha(characterShadowSprite, 0f, 0.1f);
+        StartCoroutine(FadeOutToDeath());
+        ResetCharacter();
+
+        hasSpawn = false;
+        // A jump kill lands the player on this cell, and the cell stays the player's.
+        if (gameGenerator.Player1.GetComponent<Character>().currentPositionCell != currentPositionCell)
+        {
+            gameGenerator.GetGrid()[currentPositionCell].GetComponent<WalkableNodeCell>().isOcupied = false;
+        }
+    }
+
+    /// <summary>
+    /// The lifetime kill counters are saved at once and their achievements asked for on every kill
+    /// past each threshold, like the other counters. Witches are the kinds 3, 4 and 10. With Demon
+    /// Slayer the first kill of each player turn restores one health; demonSlayerCounter counts the
+    /// turn's kills and is zeroed before the NPC turn and on the stairs.
+    /// </summary>
+    void CountKill(GameObject attacker)
+    {
+        gameManager.demonsKilled++;
+        ES2.Save(gameManager.demonsKilled, "main.txt?tag=demonsKilled");
+        if (gameManager.demonsKilled >= 100)
+        {
+            gameManager.gameObject.GetComponent<Achievements>().UnlockAchievement("ACHIEVEMENT_ID_100_DEMONS_KILLED");
+        }
+        if (gameManager.demonsKilled >= 500)
+        {
+            gameManager.gameObject.GetComponent<Achievements>().UnlockAchievement("ACHIEVEMENT_ID_500_DEMONS_KILLED");
+        }
+
+        if (typeOfCharacter == 3 || typeOfCharacter == 4 || typeOfCharacter == 10)
+        {
+            gameManager.witchesKilled++;
+            ES2.Save(gameManager.witchesKilled, "main.txt?tag=witchesKilled");
+            if (gameManager.witchesKilled >= 50)
+            {
+                gameManager.gameObject.GetComponent<Achievements>().UnlockAchievement("ACHIEVEMENT_ID_50_WITCHES_KILLED");
+            }
+        }
+
+        Character killer = attacker.GetComponent<Character>();
+        if (killer.isPlayer && gameManager.HasDemonSlayer())
+        {
+            killer.demonSlayerCounter++;
+            if (killer.demonSlayerCounter == 1)
+            {
+                killer.RestoreHealth(1);
+                gameManager.vampiric++;
+                ES2.Save(gameManager.vampiric, "main.txt?tag=vampiric");
+                if (gameManager.vampiric >= 20)
+                {
+                    gameManager.gameObject.GetComponent<Achievements>().UnlockAchievement("ACHIEVEMENT_ID_20_VAMPIRIC");
+                }
+            }
+        }
     }
 
     /// <summary>
