@@ -78,12 +78,148 @@ public class CharacterHitTests : GameTest
         warrior.ActionAttackCharacter(scene.Player.gameObject);
         var screen = Type("wait 2", "show");
 
-        Assert.Contains("LosePanel", screen);
+        Assert.Matches("(?m)^LosePanel", screen);
         Assert.Contains("Score: 730", scene.Manager.newScoreShow1.GetComponent<Text>().text);
         Assert.Contains("Your best: 730", scene.Manager.bestScoreShow1.GetComponent<Text>().text);
         Assert.Equal(730, ES2.Load<int>("main.txt?tag=score1"));
         Assert.Contains(Social.Reports, r => r.Contains("730"));
         Assert.False(scene.Player.characterMainSprite.activeSelf);
         Assert.False(ES2.Load<bool>("main.txt?tag=hasSavedGame"));
+    }
+
+    [Fact]
+    public void ABossHealthBarFollowsItsHits()
+    {
+        Start();
+        PlacePlayer(0, 0, 3, 3);
+        var bars = new[] { (6, scene.Manager.Boss1HealthHolder, 10), (7, scene.Manager.Boss2HealthHolder, 14),
+            (8, scene.Manager.Boss3HealthHolder, 20), (10, scene.Manager.Boss4HealthHolder, 14) };
+        var column = 0;
+        foreach (var (kind, holder, hearts) in bars)
+        {
+            var boss = Spawn(kind, column++, 6);
+            boss.GetHitFrom(scene.Player.gameObject, 1, 1);
+            boss.GetHitFrom(scene.Player.gameObject, 1, 2);
+
+            Assert.True(holder.activeSelf);
+            var full = Enumerable.Range(0, holder.transform.childCount)
+                .Count(i => holder.transform.GetChild(i).GetComponent<Image>().sprite == scene.Manager.spritesHearts[0]);
+            Assert.Equal(hearts - 2, full);
+            Assert.True(boss.hasSpawn);
+        }
+    }
+
+    [Fact]
+    public void TheTrainingDummyNeverDies()
+    {
+        Start();
+        PlacePlayer(3, 3, 3, 3);
+        var dummy = Spawn(9, 3, 4);
+        dummy.healthPoints = 1;
+
+        dummy.GetHitFrom(scene.Player.gameObject, 1, 4);
+
+        Assert.True(dummy.hasSpawn);
+        Assert.True(CellOf(dummy).isOcupied);
+        Assert.True(dummy.characterMainSprite.activeSelf);
+        Assert.Equal(0, scene.Manager.demonsKilled);
+        Assert.Contains("enemy kind 9", Type("show"));
+    }
+
+    [Fact]
+    public void EachKindDiesTheDeathThatFitsTheDamage()
+    {
+        Start();
+        PlacePlayer(0, 0, 3, 3);
+
+        // the possessed man drops his sword and shows the knife body
+        var possessed = Spawn(11, 1, 6);
+        possessed.GetHitFrom(scene.Player.gameObject, 1, 3);
+        Assert.False(possessed.characterWeaponSprite.activeSelf);
+        Assert.True(possessed.demonWarriorArrowKniveBody.activeSelf);
+        Assert.Equal(possessed.possessedMenDeathSprites[4], possessed.demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().sprite);
+
+        // the warrior has its own body for an arrow
+        var warrior = Spawn(1, 2, 6);
+        warrior.GetHitFrom(scene.Player.gameObject, 1, 2);
+        Assert.Equal(warrior.warriorDemonArrowKniveSprites[0], warrior.demonWarriorArrowKniveBody.GetComponent<SpriteRenderer>().sprite);
+
+        // a witch caught in a holy grenade blast bursts into its own four parts, and counts as a witch
+        var witch = Spawn(3, 3, 6);
+        witch.GetHitFrom(scene.Player.gameObject, 1, 4);
+        Assert.True(witch.demonBodyPart5.activeSelf);
+        Assert.Equal(witch.demonsMeleeDeathSprites[20], witch.demonBodyPart5.GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal(1, ES2.Load<int>("main.txt?tag=witchesKilled"));
+
+        // a boss fades out with its death sound and its bar empty
+        var boss = Spawn(7, 4, 6);
+        boss.healthPoints = 1;
+        boss.GetHitFrom(scene.Player.gameObject, 1, 6);
+        Assert.True(scene.Manager.bossDeathAudio.isPlaying);
+        Type("wait 1");
+        Assert.Equal(0f, boss.characterMainSprite.GetComponent<SpriteRenderer>().color.a);
+        Assert.DoesNotContain(Enumerable.Range(0, 14), i =>
+            scene.Manager.Boss2HealthHolder.transform.GetChild(i).GetComponent<Image>().sprite == scene.Manager.spritesHearts[0]);
+
+        Assert.Equal(4, ES2.Load<int>("main.txt?tag=demonsKilled"));
+        Assert.DoesNotContain(scene.Enemies, e => e.hasSpawn);
+    }
+
+    [Fact]
+    public void TheDeadTakeNoMoreHits()
+    {
+        Start();
+        PlacePlayer(3, 3, 1, 3);
+        var archer = Spawn(2, 5, 5);
+
+        archer.GetHitFrom(scene.Player.gameObject, 1, 1);
+        archer.GetHitFrom(scene.Player.gameObject, 1, 1);
+        Assert.Equal(1, scene.Manager.demonsKilled);
+
+        scene.Player.GetHitFrom(archer.gameObject, 1, 2);
+        scene.Player.GetHitFrom(archer.gameObject, 1, 2);
+        Assert.Equal(0, scene.Player.healthPoints);
+        Assert.Equal(90, scene.Player.GetCurrentBeingHitScore());
+    }
+
+    [Fact]
+    public void AnEnemyKilledUnderThePlayerLeavesTheCellOccupied()
+    {
+        Start();
+        var archer = Spawn(2, 5, 5);
+        // a jump kill: the player lands on the enemy's cell before the hit
+        PlacePlayer(5, 5, 3, 3);
+
+        archer.GetHitFrom(scene.Player.gameObject, 1, 1);
+
+        Assert.False(archer.hasSpawn);
+        Assert.True(CellOf(scene.Player).isOcupied);
+    }
+
+    [Fact]
+    public void DemonSlayerHealsOnTheFirstKillOfATurn()
+    {
+        Start();
+        PlacePlayer(3, 3, 1, 3);
+        typeof(GameManager).GetField("hasDemonSlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(scene.Manager, true);
+
+        Spawn(1, 3, 4).GetHitFrom(scene.Player.gameObject, 1, 1);
+        Spawn(1, 4, 4).GetHitFrom(scene.Player.gameObject, 1, 1);
+
+        Assert.Equal(2, scene.Player.healthPoints);
+        Assert.Contains("hearts: ♥♥♡", Type("show"));
+        Assert.Equal(1, ES2.Load<int>("main.txt?tag=vampiric"));
+    }
+
+    [Fact]
+    public void ACharacterDrawsInTheSortingOrderOfItsCell()
+    {
+        Start();
+        var enemy = Spawn(1, 2, 7);
+
+        var order = CellOf(enemy).gameSprite.GetComponent<SpriteRenderer>().sortingOrder;
+        Assert.Equal(order, enemy.characterMainSprite.GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal(order, enemy.demonBodyPart5.GetComponent<SpriteRenderer>().sortingOrder);
     }
 }
