@@ -783,14 +783,91 @@ public partial class GameManager : MonoBehaviour
         TranslateGame(languageToSet);
     }
 
+    /// <summary>
+    /// Starting values of the ranges, the icon slots, the skill prices and the loadout. The
+    /// dungeon boosts are added to the loadout points when a run starts, once the saves are read.
+    /// </summary>
     void SetValues()
     {
-        throw new System.NotImplementedException("issue 8");
+        // Ranges without their skills: Knife Training and the jump skills raise the last two in
+        // PressKnives and PressJump.
+        crossbowRange = 4;
+        kniveThrowingRange = 2;
+        jumpRange = 2;
+
+        // One slot for each of the six places SetNewIconShow puts an icon; 0 is a free slot.
+        iconsShow = new int[6];
+
+        // XP price of skills 0 to 18, in the order of the cases of PressLearnSkill: the five
+        // consumables, max health, then the one-time unlocks.
+        skillListPrice = new int[] { 1, 1, 1, 1, 1, 2, 3, 2, 2, 3, 3, 2, 2, 3, 3, 4, 4, 4, 5 };
+
+        // Loadout points before the boosts of the dungeons already cleared.
+        maxLoadoutPoints = 3;
+        remainingLoadoutPoints = maxLoadoutPoints;
     }
 
+    /// <summary>
+    /// -1 takes the saved language, English when none was saved. Any other value is set and saved:
+    /// 0 English, 1 Portuguese, 2 Spanish. The menu labels are then written in that language.
+    /// </summary>
     void TranslateGame(int language)
     {
-        throw new System.NotImplementedException("issue 8");
+        if (language == -1)
+        {
+            if (ES2.Exists("main.txt?tag=language"))
+            {
+                this.language = ES2.Load<int>("main.txt?tag=language");
+            }
+            else
+            {
+                this.language = 0;
+            }
+        }
+        else
+        {
+            this.language = language;
+            ES2.Save(language, "main.txt?tag=language");
+        }
+
+        if (this.language == 0)
+        {
+            ButtonNewGame.transform.GetChild(0).GetComponent<Text>().text = "New Game";
+            ButtonContinue.transform.GetChild(0).GetComponent<Text>().text = "Continue";
+            ButtonTutorial.transform.GetChild(0).GetComponent<Text>().text = "Training";
+            ButtonOptionsMenu.transform.GetChild(0).GetComponent<Text>().text = "Options";
+            ButtonExit.transform.GetChild(0).GetComponent<Text>().text = "Exit";
+            ButtonBackDungeons.transform.GetChild(0).GetComponent<Text>().text = "Back";
+            ButtonPlayDungeons.transform.GetChild(0).GetComponent<Text>().text = "Play";
+            IntroDungeonInfo.transform.GetChild(2).GetChild(0).gameObject.GetComponent<Text>().text = "Start";
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Remaining points: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        }
+
+        if (this.language == 1)
+        {
+            ButtonNewGame.transform.GetChild(0).GetComponent<Text>().text = "Novo Jogo";
+            ButtonContinue.transform.GetChild(0).GetComponent<Text>().text = "Continuar";
+            ButtonTutorial.transform.GetChild(0).GetComponent<Text>().text = "Treinamento";
+            ButtonOptionsMenu.transform.GetChild(0).GetComponent<Text>().text = "Opções";
+            ButtonExit.transform.GetChild(0).GetComponent<Text>().text = "Sair";
+            ButtonBackDungeons.transform.GetChild(0).GetComponent<Text>().text = "Voltar";
+            ButtonPlayDungeons.transform.GetChild(0).GetComponent<Text>().text = "Jogar";
+            IntroDungeonInfo.transform.GetChild(2).GetChild(0).gameObject.GetComponent<Text>().text = "Começar";
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Pontos restantes: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        }
+
+        if (this.language == 2)
+        {
+            ButtonNewGame.transform.GetChild(0).GetComponent<Text>().text = "Nuevo Juego";
+            ButtonContinue.transform.GetChild(0).GetComponent<Text>().text = "Continuar";
+            ButtonTutorial.transform.GetChild(0).GetComponent<Text>().text = "Entrenamiento";
+            ButtonOptionsMenu.transform.GetChild(0).GetComponent<Text>().text = "Opciones";
+            ButtonExit.transform.GetChild(0).GetComponent<Text>().text = "Salir";
+            ButtonBackDungeons.transform.GetChild(0).GetComponent<Text>().text = "Volver";
+            ButtonPlayDungeons.transform.GetChild(0).GetComponent<Text>().text = "Jugar";
+            IntroDungeonInfo.transform.GetChild(2).GetChild(0).gameObject.GetComponent<Text>().text = "Comenzar";
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Puntos restantes: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        }
     }
 
     void FadeMainButtonsIn()
