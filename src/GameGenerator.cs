@@ -100,6 +100,15 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         throw new NotImplementedException("issue 7");
     }
 
+    /// <summary>
+    /// Builds a campaign level: the dungeon's level number level, with the enemies
+    /// GameManager.GetDungeonEnemies and GetDungeonBoss give.
+    /// </summary>
+    public void GenerateNewDungeon(int dungeon, int level)
+    {
+        throw new NotImplementedException("issue 7");
+    }
+
     public void SaveGameLevel()
     {
         throw new NotImplementedException("issue 7");

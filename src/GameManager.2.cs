@@ -155,6 +155,57 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
+    /// The twin of PressDecreasePack: spends one loadout point on one more pack in the slot given by
+    /// packNumber (0 bolts, 1 knives, 2 HE grenades, 3 flash grenades). No upper bound is checked
+    /// here; once no point remains every Increase button is disabled.
+    /// </summary>
+    public void PressIncreasePack(int packNumber)
+    {
+        clickNormalAudio.Play();
+        remainingLoadoutPoints--;
+        if (language == 0)
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Remaining points: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        if (language == 1)
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Pontos restantes: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        if (language == 2)
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Puntos restantes: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+
+        if (packNumber == 0)
+        {
+            numberOfBoltsLoadout++;
+            numberOfBoltsLoadoutShow.GetComponent<Text>().text = numberOfBoltsLoadout + "";
+        }
+        if (packNumber == 1)
+        {
+            numberOfKniveLoadout++;
+            numberOfKnivesLoadoutShow.GetComponent<Text>().text = numberOfKniveLoadout + "";
+        }
+        if (packNumber == 2)
+        {
+            numberOfHELoadout++;
+            numberOfHELoadoutShow.GetComponent<Text>().text = numberOfHELoadout + "";
+        }
+        if (packNumber == 3)
+        {
+            numberOfFlashLoadout++;
+            numberOfFlashLoadoutShow.GetComponent<Text>().text = numberOfFlashLoadout + "";
+        }
+
+        // Increase stays enabled while points remain; Decrease is enabled on slots holding at
+        // least one pack.
+        IncreaseLoadoutButtons[0].GetComponent<Button>().interactable = remainingLoadoutPoints > 0;
+        IncreaseLoadoutButtons[1].GetComponent<Button>().interactable = remainingLoadoutPoints > 0;
+        IncreaseLoadoutButtons[2].GetComponent<Button>().interactable = remainingLoadoutPoints > 0;
+        IncreaseLoadoutButtons[3].GetComponent<Button>().interactable = remainingLoadoutPoints > 0;
+        DecreaseLoadoutButtons[0].GetComponent<Button>().interactable = numberOfBoltsLoadout > 0;
+        DecreaseLoadoutButtons[1].GetComponent<Button>().interactable = numberOfKniveLoadout > 0;
+        DecreaseLoadoutButtons[2].GetComponent<Button>().interactable = numberOfHELoadout > 0;
+        DecreaseLoadoutButtons[3].GetComponent<Button>().interactable = numberOfFlashLoadout > 0;
+
+        RefreshLoadoutPanel();
+    }
+
+    /// <summary>
     /// Uses the same pack-to-item mapping as PressDecreasePack, so the two must change together.
     /// </summary>
     private void RefreshLoadoutPanel()
@@ -307,6 +358,11 @@ public partial class GameManager : MonoBehaviour
 
         RefreshCoolsDownsForLoading();
         RefreshAllActionButton();
+        // The saved dungeon's enemy set is chosen again for the levels after the loaded one.
+        if (dungeonChoosen == 0) SetDungeon1Enemies();
+        if (dungeonChoosen == 1) SetDungeon2Enemies();
+        if (dungeonChoosen == 2) SetDungeon3Enemies();
+        if (dungeonChoosen == 3) SetDungeon4Enemies();
         // The dungeon and NPCs are generated before the character is shown and allowed to move.
         gameGenerator.GenerateLoadedDungeon(dungeonChoosen);
         gameGenerator.LoadNPC();

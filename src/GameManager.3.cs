@@ -466,9 +466,35 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Opens the main menu's options panel with its controls refreshed from the saved settings, as
+    /// PressOptionsButton does for the in-game panels.
+    /// </summary>
     public void PressSettings()
     {
+        bool isFullScreenCurrentValue = ES2.Load<bool>("main.txt?tag=isFullscreen");
+        float soundFXCurrentValue = ES2.Load<float>("main.txt?tag=soundFX");
+        float ambientFXCurrentValue = ES2.Load<float>("main.txt?tag=ambientFX");
+        float musicFXCurrentValue = ES2.Load<float>("main.txt?tag=musicFX");
 
+        isFullScreenToogler1.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
+        isFullScreenToogler2.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
+        isFullScreenToogler3.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
+
+        SoundFXSlider1.GetComponent<Slider>().value = soundFXCurrentValue;
+        SoundFXSlider2.GetComponent<Slider>().value = soundFXCurrentValue;
+        SoundFXSlider3.GetComponent<Slider>().value = soundFXCurrentValue;
+
+        AmbientSoundSlider1.GetComponent<Slider>().value = ambientFXCurrentValue;
+        AmbientSoundSlider2.GetComponent<Slider>().value = ambientFXCurrentValue;
+        AmbientSoundSlider3.GetComponent<Slider>().value = ambientFXCurrentValue;
+
+        MusicSlider1.GetComponent<Slider>().value = musicFXCurrentValue;
+        MusicSlider2.GetComponent<Slider>().value = musicFXCurrentValue;
+        MusicSlider3.GetComponent<Slider>().value = musicFXCurrentValue;
+
+        clickNormalAudio.Play();
+        OptionsGameMenu.SetActive(true);
     }
 
     /// <summary>

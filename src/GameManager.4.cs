@@ -913,7 +913,101 @@ public partial class GameManager : MonoBehaviour
         currentScore = 0;
     }
 
+    /// <summary>
+    /// Starts a run in dungeon dungeonNumber (0 to 3) from the menu, set up as Retry sets one up:
+    /// the loadout panel, then the intro panel. While alreadyPlayed was never saved, the press only
+    /// shows the training recommendation, once; the next press starts the run.
+    /// </summary>
+    public void PressPlayDungeon(int dungeonNumber)
+    {
+        clickStartAudio.Play();
+        if (!ES2.Exists("main.txt?tag=alreadyPlayed"))
+        {
+            // Saved as false: the recommendation has been made, but training was not played.
+            ES2.Save(false, "main.txt?tag=alreadyPlayed");
+            RecommendTrainingPanel.SetActive(true);
+            return;
+        }
+
+        RecommendTrainingPanel.SetActive(false);
+        isTraining = false;
+        dungeonChoosen = dungeonNumber;
+
+        // Each run starts with no packs and the loadout points of SetValues, plus one for each of
+        // dungeons 1 to 3 already cleared, as their boost tooltips promise.
+        SetValues();
+        if (hasDungeon1Done == true)
+            maxLoadoutPoints++;
+        if (hasDungeon2Done == true)
+            maxLoadoutPoints++;
+        if (hasDungeon3Done == true)
+            maxLoadoutPoints++;
+        remainingLoadoutPoints = maxLoadoutPoints;
+
+        numberOfBoltsLoadout = 0;
+        numberOfKniveLoadout = 0;
+        numberOfHELoadout = 0;
+        numberOfFlashLoadout = 0;
+        numberOfBoltsLoadoutShow.GetComponent<Text>().text = numberOfBoltsLoadout + "";
+        numberOfKnivesLoadoutShow.GetComponent<Text>().text = numberOfKniveLoadout + "";
+        numberOfHELoadoutShow.GetComponent<Text>().text = numberOfHELoadout + "";
+        numberOfFlashLoadoutShow.GetComponent<Text>().text = numberOfFlashLoadout + "";
+
+        if (language == 0)
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Remaining points: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        if (language == 1)
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Pontos restantes: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+        if (language == 2)
+            RemainingLoadoutPointsShow.GetComponent<Text>().text = "Puntos restantes: <color=#FF7900FF>" + remainingLoadoutPoints + "</color>";
+
+        for (int i = 0; i < IncreaseLoadoutButtons.Length; i++)
+        {
+            IncreaseLoadoutButtons[i].GetComponent<Button>().interactable = true;
+            DecreaseLoadoutButtons[i].GetComponent<Button>().interactable = false;
+        }
+
+        lavaAmbientAudio.Play();
+
+        // From here on the same fade and set-up as Retry.
+        RetryFader.GetComponent<Image>().color = new Color(0,0,0,0);
+        RetryFader.SetActive(true);
+        UnSelectAnyButton();
+        LeanTween.alpha(RetryFader.GetComponent<RectTransform>(), 1.0f, 0.5f).setEase(LeanTweenType.easeInOutCirc);
+        StartCoroutine("SetRetryFaderOut");
+    }
+
+    /// <summary>
+    /// The intro panel's Start: closes the loadout and intro panels, builds level 1 of the chosen
+    /// dungeon, starts the timer and lets the player move.
+    /// </summary>
+    public void PressStartDungeon()
+    {
+        clickStartAudio.Play();
+        LoadoutPanel.SetActive(false);
+        IntroDungeonInfo.SetActive(false);
+
+        // Enemies left from a lost run are taken away before level 1 is built.
+        gameGenerator.ResetAllNPC();
+        gameGenerator.GenerateNewDungeon(dungeonChoosen, currentDungeonLevel);
+        UpdatePlayerHealth();
+
+        // The timer starts at 100, like the hit and move scores SetRetryFaderOut resets.
+        gameGenerator.StartCountingDungeonTime(100);
+        gameGenerator.SetPlayerCanMove(true);
+    }
+
+    /// <summary>
+    /// From the lose panel back to the main menu, through the same fade and menu set-up as
+    /// ContinueAfterWin.
+    /// </summary>
     public void ReturnToMenu()
     {
+        clickBackAudio.Play();
+        LosePanel.SetActive(false);
+        RetryFader.GetComponent<Image>().color = new Color(0,0,0,0);
+        RetryFader.SetActive(true);
+        UnSelectAnyButton();
+        LeanTween.alpha(RetryFader.GetComponent<RectTransform>(), 1, 0.5f).setEase(LeanTweenType.easeInOutCirc);
+        StartCoroutine("SetEndingBackToCampaignMenu");
     }
 }

@@ -192,6 +192,10 @@ public partial class GameManager : MonoBehaviour
     // selected options from menu 
     private int dungeonChoosen;
     private int currentDungeonLevel;
+
+    // enemy kinds of the chosen dungeon and its boss, set by SetDungeon1Enemies..SetDungeon4Enemies
+    private int[] dungeonEnemies;
+    private int dungeonBoss;
     
     // show which ability is selected to activate
     private int abilityNumberSelected;
@@ -382,6 +386,16 @@ public partial class GameManager : MonoBehaviour
     public int GetCurrentDungeonLevel()
     {
         return currentDungeonLevel;
+    }
+
+    public int[] GetDungeonEnemies()
+    {
+        return dungeonEnemies;
+    }
+
+    public int GetDungeonBoss()
+    {
+        return dungeonBoss;
     }
 
     /// <summary>
@@ -870,78 +884,235 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Fades the five main menu buttons in from transparent over 0.5 s, once they are active again.
+    /// </summary>
     void FadeMainButtonsIn()
     {
-        throw new System.NotImplementedException("issue 8");
+        ButtonNewGame.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
+        ButtonContinue.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
+        ButtonTutorial.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
+        ButtonOptionsMenu.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
+        ButtonExit.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
+
+        LeanTween.alpha(ButtonNewGame.GetComponent<RectTransform>(), 1, 0.5f);
+        LeanTween.alpha(ButtonContinue.GetComponent<RectTransform>(), 1, 0.5f);
+        LeanTween.alpha(ButtonTutorial.GetComponent<RectTransform>(), 1, 0.5f);
+        LeanTween.alpha(ButtonOptionsMenu.GetComponent<RectTransform>(), 1, 0.5f);
+        LeanTween.alpha(ButtonExit.GetComponent<RectTransform>(), 1, 0.5f);
     }
 
+    /// <summary>
+    /// value says whether the menu is up. Every caller enters play and passes false, which shows
+    /// the gameplay UI that SavingAndQuit and SetEndingBackToCampaignMenu hide.
+    /// </summary>
     void PutGameStuff(bool value)
     {
-        throw new System.NotImplementedException("issue 8");
+        GameplayUIHolder.SetActive(!value);
     }
 
+    /// <summary>
+    /// Redraws the skills panel: the XP, the price of each skill and, for the one-time skills 6 to
+    /// 18, sprite 1 of the skill's list once it is learned and sprite 0 before.
+    /// </summary>
     void RefreshSkillPanel()
     {
-        throw new System.NotImplementedException("issue 8");
+        experiencePointsShow.GetComponent<Text>().text = "XP: " + currentExperiencePoints;
+
+        for (int i = 0; i < skillCostShows.Length; i++)
+        {
+            skillCostShows[i].GetComponent<Text>().text = skillListPrice[i] + " XP";
+        }
+
+        skillListButtons[6].GetComponent<Image>().sprite = chargeSprites[hasChargeAttack ? 1 : 0];
+        skillListButtons[7].GetComponent<Image>().sprite = kniveTrainingSprites[hasKniveTraining ? 1 : 0];
+        skillListButtons[8].GetComponent<Image>().sprite = longJumpSprites[hasLongJump ? 1 : 0];
+        skillListButtons[9].GetComponent<Image>().sprite = smashingLandingSprites[hasSmashingJump ? 1 : 0];
+        skillListButtons[10].GetComponent<Image>().sprite = unstopableBoltSprite[hasUnstoppableBolt ? 1 : 0];
+        skillListButtons[11].GetComponent<Image>().sprite = shieldSprites[hasShield ? 1 : 0];
+        skillListButtons[12].GetComponent<Image>().sprite = staminaSprites[hasEndurance ? 1 : 0];
+        skillListButtons[13].GetComponent<Image>().sprite = demonSlayerSprites[hasDemonSlayer ? 1 : 0];
+        skillListButtons[14].GetComponent<Image>().sprite = holyShieldSprites[hasHolyShield ? 1 : 0];
+        skillListButtons[15].GetComponent<Image>().sprite = demonKillerSprites[hasDemonKiller ? 1 : 0];
+        skillListButtons[16].GetComponent<Image>().sprite = angelWingsSprites[hasAngelsWings ? 1 : 0];
+        skillListButtons[17].GetComponent<Image>().sprite = jumpKillerSprites[hasJumpKill ? 1 : 0];
+        skillListButtons[18].GetComponent<Image>().sprite = angelShieldSprites[hasAngelShield ? 1 : 0];
     }
 
+    /// <summary>
+    /// Dungeon 1: slayers, sorcerers and crossbowers, and Baal (kind 6) on level 23.
+    /// </summary>
     void SetDungeon1Enemies()
     {
-        throw new System.NotImplementedException("issue 8");
+        dungeonEnemies = new int[] { 1, 2, 3 };
+        dungeonBoss = 6;
     }
 
+    /// <summary>
+    /// Dungeon 2: dungeon 1's enemies and the jumping kind 11, and Malphas (kind 7) on level 23.
+    /// </summary>
     void SetDungeon2Enemies()
     {
-        throw new System.NotImplementedException("issue 8");
+        dungeonEnemies = new int[] { 1, 2, 3, 11 };
+        dungeonBoss = 7;
     }
 
+    /// <summary>
+    /// Dungeon 3: dungeon 2's enemies and the corruptors that summon, and the Devil (kind 8) on
+    /// level 23.
+    /// </summary>
     void SetDungeon3Enemies()
     {
-        throw new System.NotImplementedException("issue 8");
+        dungeonEnemies = new int[] { 1, 2, 3, 4, 11 };
+        dungeonBoss = 8;
     }
 
+    /// <summary>
+    /// Dungeon 4: dungeon 3's enemies and the harassers, and Lilith (kind 10) on level 23.
+    /// </summary>
     void SetDungeon4Enemies()
     {
-        throw new System.NotImplementedException("issue 8");
+        dungeonEnemies = new int[] { 1, 2, 3, 4, 5, 11 };
+        dungeonBoss = 10;
     }
 
+    /// <summary>
+    /// Called when the player takes the stairs of a campaign level: the next level is built behind
+    /// the same 0.5 s black fade as the other transitions.
+    /// </summary>
     public void SetBlackFaderGenerateNewDungeon()
     {
-        throw new System.NotImplementedException("issue 8");
+        BlackFader.GetComponent<Image>().color = new Color(0, 0, 0, 0);
+        BlackFader.SetActive(true);
+        LeanTween.alpha(BlackFader.GetComponent<RectTransform>(), 1, 0.5f).setEase(LeanTweenType.easeOutSine);
+        StartCoroutine("SetBlackFaderToGenerateNewDungeon");
     }
 
+    IEnumerator SetBlackFaderToGenerateNewDungeon()
+    {
+        yield return new WaitForSeconds(0.5f);
+
+        currentDungeonLevel++;
+        if (language == 0)
+            CurrentLevelShow.GetComponent<Text>().text = "Level " + currentDungeonLevel;
+        if (language == 1)
+            CurrentLevelShow.GetComponent<Text>().text = "Nível " + currentDungeonLevel;
+        if (language == 2)
+            CurrentLevelShow.GetComponent<Text>().text = "Nivel " + currentDungeonLevel;
+
+        // The same music bands as SetBlackForLoadGame: normal from level 3, hard from 14, boss
+        // from 23. Levels go up one at a time, so each track starts on the first level of its band.
+        if (currentDungeonLevel == 3)
+        {
+            normalLevelsMusic.Play();
+        }
+        if (currentDungeonLevel == 14)
+        {
+            normalLevelsMusic.Stop();
+            hardLevelsMusic.Play();
+        }
+        if (currentDungeonLevel == 23)
+        {
+            hardLevelsMusic.Stop();
+            bossLevelMusic.Play();
+        }
+
+        // Each level reached earns one experience point.
+        currentExperiencePoints++;
+        experiencePointsShow.GetComponent<Text>().text = "XP: " + currentExperiencePoints;
+
+        // The enemies left on the level just cleared are taken away before the next one is built.
+        gameGenerator.ResetAllNPC();
+        gameGenerator.GenerateNewDungeon(dungeonChoosen, currentDungeonLevel);
+
+        Player1.GetComponent<Character>().ShowCharacter();
+        Player1.GetComponent<Character>().ResetScoreStuff();
+        gameGenerator.SetPlayerCanMove(true);
+
+        LeanTween.alpha(BlackFader.GetComponent<RectTransform>(), 0, 0.5f).setEase(LeanTweenType.easeOutSine);
+        yield return new WaitForSeconds(0.5f);
+        BlackFader.SetActive(false);
+        // As after loading, the timer starts once the fade is over. It starts at 100, like the
+        // hit and move scores ResetScoreStuff restores.
+        gameGenerator.StartCountingDungeonTime(100);
+    }
+
+    /// <summary>
+    /// Lowers the volume to zero over fadeTime seconds, stops the source and gives it back the
+    /// volume it had, so the next Play is heard at the volume the options set.
+    /// </summary>
     public IEnumerator FadeOut(AudioSource audioSource, float fadeTime)
     {
-        throw new System.NotImplementedException("issue 8");
+        float startVolume = audioSource.volume;
+
+        while (audioSource.volume > 0)
+        {
+            audioSource.volume -= startVolume * Time.deltaTime / fadeTime;
+            yield return null;
+        }
+
+        audioSource.Stop();
+        audioSource.volume = startVolume;
     }
+
+    // The sound pickers below return one of their numbered sources at random. Random.Range with
+    // ints excludes the maximum, so Range(0, 2) yields 0 or 1.
 
     public AudioSource ChargeAudio()
     {
-        throw new System.NotImplementedException("issue 8");
+        int random = Random.Range(0, 2);
+        if (random == 0)
+            return charge1Audio;
+        return charge2Audio;
     }
 
     public AudioSource GetFootStepAudio()
     {
-        throw new System.NotImplementedException("issue 8");
+        int random = Random.Range(0, 4);
+        if (random == 0)
+            return footstep1Audio;
+        if (random == 1)
+            return footstep2Audio;
+        if (random == 2)
+            return footstep3Audio;
+        return footstep4Audio;
     }
 
     public AudioSource GetHitShieldProjectile()
     {
-        throw new System.NotImplementedException("issue 8");
+        int random = Random.Range(0, 2);
+        if (random == 0)
+            return projectileHitShield1;
+        return projectileHitShield2;
     }
 
     public AudioSource GetProjectileImpact()
     {
-        throw new System.NotImplementedException("issue 8");
+        int random = Random.Range(0, 5);
+        if (random == 0)
+            return projectileImpact1Audio;
+        if (random == 1)
+            return projectileImpact2Audio;
+        if (random == 2)
+            return projectileImpact3Audio;
+        if (random == 3)
+            return projectileImpact4Audio;
+        return projectileImpact5Audio;
     }
 
+    /// <summary>
+    /// A knife hitting uses the same five impact sounds as the other projectiles.
+    /// </summary>
     public AudioSource GetProjectileImpactForKnive()
     {
-        throw new System.NotImplementedException("issue 8");
+        return GetProjectileImpact();
     }
 
     public AudioSource KniveThrowAudio()
     {
-        throw new System.NotImplementedException("issue 8");
+        int random = Random.Range(0, 2);
+        if (random == 0)
+            return throwKnive1Audio;
+        return throwKnive2Audio;
     }
 }
