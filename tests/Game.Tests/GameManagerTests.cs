@@ -192,6 +192,7 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 (SetPlayerCanMove) and issue 7 (GenerateNewDungeon)
+    [Trait("needs", "issues 5-7")]
     [Theory]
     [InlineData(0, "Baal")]
     [InlineData(1, "Malphas")]
@@ -218,6 +219,7 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 and issue 7
+    [Trait("needs", "issues 5-7")]
     [Fact]
     public void GoingDownALevelEarnsAnExperiencePointAndTheMusicFollowsTheLevel()
     {
@@ -242,6 +244,7 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 (the run set-up blocks movement before the intro panel)
+    [Trait("needs", "issues 5-7")]
     [Fact]
     public void ASkillIsLearnedWithTheExperienceOfTheBoosts()
     {
@@ -264,6 +267,7 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 and issue 7
+    [Trait("needs", "issues 5-7")]
     [Fact]
     public void AfterDeathRetryStartsAgainAndReturnToMenuLeavesTheRun()
     {
@@ -292,6 +296,7 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 and issue 7
+    [Trait("needs", "issues 5-7")]
     [Fact]
     public void TheWinPanelLeadsBackToTheMenuAndTheNextRunHasTheBoost()
     {
