@@ -18,6 +18,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     public GameObject Player1;
     public List<GameObject> NpcList = new List<GameObject>();
     private bool lastCharacterCompletedAction;
+    private bool playerCanMove;
+
+    // floor score: the time bonus left on this floor
+    private int dungeonTimeCounter;
 
     // points in range
     private List<FlatHexPoint> PointsInRange = new List<FlatHexPoint>();
@@ -53,41 +57,231 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     }
 
     /// <summary>
-    /// The player's click on a cell of the board.
+    /// The player's click on a cell of the board. Ignored while the player can't move or a panel is
+    /// open. With an ability selected, only a cell marked by SetPossiblePoints* takes it (knives and
+    /// the crossbow also need an enemy on it); any other cell leaves the selection as it was.
+    /// Without one, an adjacent enemy is attacked, the stairs and a chest are walked to with their
+    /// own accessibility rules, and any other reachable cell is walked to along the A* path.
     /// </summary>
     public void OnClick(FlatHexPoint point)
     {
-        throw new NotImplementedException("issue 6");
+        if (!playerCanMove || gameManager.GetHasPanelOpen()) return;
+
+        var player = Player1.GetComponent<Character>();
+
+        if (gameManager.hasAbilitySelected)
+        {
+            if (!IsValidPointToUseAbility(point)) return;
+
+            switch (gameManager.GetAbilitySelected())
+            {
+                case 1:
+                    player.JumpTo(point);
+                    gameManager.SetUseJump();
+                    break;
+                case 2:
+                    player.SendHE(point);
+                    gameManager.SetUseHE();
+                    break;
+                case 3:
+                    // The throw reads the character on the cell without a check, so it needs an enemy there.
+                    if (!HasEnemyInPointAndSpawned(point)) return;
+                    player.SetThrowKnive(point);
+                    gameManager.SetUseKnives();
+                    break;
+                case 4:
+                    // Same as the knives: the shot reads the character on the cell.
+                    if (!HasEnemyInPointAndSpawned(point)) return;
+                    player.SetUseCrossbow(point);
+                    gameManager.SetUseCrossbow();
+                    break;
+                case 5:
+                    player.SendFlashbang(point);
+                    gameManager.SetUseStunGrenade();
+                    break;
+            }
+            return;
+        }
+
+        if (PointIsMyNeighbour(point) && HasEnemyInPointAndSpawned(point))
+        {
+            player.ActionAttackCharacter(ReturnEnemyNPCinPoint(point));
+            return;
+        }
+
+        Func<SpriteCell, bool> isAccessible = IsCellAccessible;
+        if (IsEntrancePoint(point)) isAccessible = IsCellAccessibleWithEntrance;
+        if (grid[point].GetComponent<WalkableNodeCell>().isChest) isAccessible = IsCellAccessibleWithChest;
+
+        // null when the cell can't be reached; MoveCharacter walks one step of it while enemies are
+        // left and all of it on a cleared floor.
+        var path = grid.AStar(player.currentPositionCell, point, (p, q) => p.DistanceFrom(q), isAccessible, (p, q) => 1);
+        if (path == null) return;
+
+        // The walk reaches the chest now when it is next to the player or the floor is cleared.
+        if (grid[point].GetComponent<WalkableNodeCell>().isChest && (PointIsMyNeighbour(point) || NoEnemiesNPC()))
+        {
+            OpenChest(grid[point].GetComponent<WalkableNodeCell>());
+        }
+
+        player.SetMoveCharacter(path);
     }
 
+    /// <summary>
+    /// The chest gives one pack of a random equipment (0 bolts, 1 knives, 2 holy grenade, 3 stun
+    /// grenade, as IncreaseNumberOfGivenEquipmentNumber counts them) and leaves a plain floor cell.
+    /// </summary>
+    private void OpenChest(WalkableNodeCell chestCell)
+    {
+        chestCell.isChest = false;
+        chestCell.isWalkable = true;
+
+        // Range with ints excludes the maximum, so 0 to 3.
+        var equipmentNumber = UnityEngine.Random.Range(0, 4);
+        gameManager.IncreaseNumberOfGivenEquipmentNumber(equipmentNumber);
+        gameManager.ChestOpenAudio.Play();
+
+        string[][] equipmentNames =
+        {
+            new[] { "+3 Bolts", "+3 Setas", "+3 Flechas" },
+            new[] { "+3 Knives", "+3 Facas", "+3 Cuchillos" },
+            new[] { "+1 Holy Grenade", "+1 Granada Sagrada", "+1 Granada Sagrada" },
+            new[] { "+1 Stun Grenade", "+1 Granada de Atordoamento", "+1 Granada Aturdidora" }
+        };
+        var language = gameManager.GetLanguage();
+        if (language < 0 || language > 2) language = 0;
+
+        StopCoroutine("DisableChestInfoText");
+        gameManager.ChestInfoText.GetComponent<Text>().text = equipmentNames[equipmentNumber][language];
+        gameManager.ChestInfoText.SetActive(true);
+        StartCoroutine("DisableChestInfoText");
+    }
+
+    IEnumerator DisableChestInfoText()
+    {
+        yield return new WaitForSeconds(2.5f);
+        gameManager.ChestInfoText.SetActive(false);
+    }
+
+    /// <summary>
+    /// Read by OnClick only: false while the player's action or the enemies' turn is running.
+    /// </summary>
     public void SetPlayerCanMove(bool canMove)
     {
-        throw new NotImplementedException("issue 6");
+        playerCanMove = canMove;
     }
 
     public void DoNPCTurn()
     {
-        throw new NotImplementedException("issue 6");
+        StartCoroutine(NPCTurn());
     }
 
+    /// <summary>
+    /// The enemies spawned when the turn starts act one after another in NpcList order; each one's
+    /// action is awaited through CheckForAllEnemiesCompletedAction before the next begins, so the
+    /// later ones see the earlier ones' new cells. A stunned enemy, or one killed meanwhile, loses
+    /// its turn, and none acts once the player is dead. Then every spawned enemy refreshes its stun,
+    /// the cooldowns tick and the player may move again if alive.
+    /// </summary>
+    private IEnumerator NPCTurn()
+    {
+        SetPlayerCanMove(false);
+
+        // The firing spots are worked out from the board as it is before anyone moves.
+        UpdatePlayerRangedPoints();
+
+        var enemiesOfThisTurn = NpcList.Where(npc => npc.GetComponent<Character>().hasSpawn).ToList();
+        foreach (var npc in enemiesOfThisTurn)
+        {
+            if (!ArePlayersAlive()) break;
+            if (!npc.GetComponent<Character>().hasSpawn || npc.GetComponent<Character>().isStunned) continue;
+
+            npc.GetComponent<Character>().canAction = false;
+            lastCharacterCompletedAction = false;
+            NpcBehaviour(npc);
+            StartCoroutine("CheckForAllEnemiesCompletedAction");
+            yield return new WaitUntil(() => lastCharacterCompletedAction);
+        }
+
+        foreach (var npc in NpcList)
+        {
+            if (npc.GetComponent<Character>().hasSpawn) npc.GetComponent<Character>().RefreshState();
+        }
+
+        gameManager.RefreshCooldowns();
+        SetPlayerCanMove(ArePlayersAlive());
+    }
+
+    /// <summary>
+    /// The firing spots: every cell from which a hunter (kind 2, PlayerRangedListPoint) or a
+    /// warlock (PlayerRangedWarlockListPoint) would have the player in range. Each cell is tried
+    /// with the range check of a spawned enemy of that kind standing there for a moment; the
+    /// warlock's range also serves kinds 4 and 5, which walk like it. A list stays empty when no
+    /// such enemy is spawned.
+    /// </summary>
+    private void UpdatePlayerRangedPoints()
+    {
+        PlayerRangedListPoint.Clear();
+        PlayerRangedWarlockListPoint.Clear();
+
+        var hunter = NpcList.FirstOrDefault(npc => npc.GetComponent<Character>().hasSpawn
+            && npc.GetComponent<Character>().typeOfCharacter == 2);
+        var warlock = NpcList.FirstOrDefault(npc => npc.GetComponent<Character>().hasSpawn
+            && npc.GetComponent<Character>().typeOfCharacter >= 3 && npc.GetComponent<Character>().typeOfCharacter <= 5);
+
+        foreach (var point in grid)
+        {
+            if (hunter != null && IsPlayerInRangeFrom(hunter, point, IsPlayerInRange)) PlayerRangedListPoint.Add(point);
+            if (warlock != null && IsPlayerInRangeFrom(warlock, point, IsPlayerInRangeOfWarlock)) PlayerRangedWarlockListPoint.Add(point);
+        }
+    }
+
+    private bool IsPlayerInRangeFrom(GameObject thisCharacter, FlatHexPoint point, Func<GameObject, bool> isPlayerInRange)
+    {
+        var position = thisCharacter.GetComponent<Character>().currentPositionCell;
+        thisCharacter.GetComponent<Character>().currentPositionCell = point;
+        var inRange = isPlayerInRange(thisCharacter);
+        thisCharacter.GetComponent<Character>().currentPositionCell = position;
+        return inRange;
+    }
+
+    /// <summary>
+    /// The stairs appear on the end cell, child 81, the one isPossibleToGetToEnding keeps
+    /// reachable.
+    /// </summary>
     public void SetEntrancePoint()
     {
-        throw new NotImplementedException("issue 6");
+        transform.GetChild(81).GetComponent<WalkableNodeCell>().isEntrance = true;
     }
 
+    /// <summary>
+    /// The floor's time bonus: it starts at startTime (a saved value when a run is continued) and
+    /// loses one each second until it reaches 0 or StopCounting is called.
+    /// </summary>
     public void StartCountingDungeonTime(int startTime)
     {
-        throw new NotImplementedException("issue 6");
+        StopCoroutine("CountDungeonTime");
+        dungeonTimeCounter = startTime;
+        StartCoroutine("CountDungeonTime");
+    }
+
+    IEnumerator CountDungeonTime()
+    {
+        while (dungeonTimeCounter > 0)
+        {
+            yield return new WaitForSeconds(1f);
+            dungeonTimeCounter--;
+        }
     }
 
     public void StopCounting()
     {
-        throw new NotImplementedException("issue 6");
+        StopCoroutine("CountDungeonTime");
     }
 
     public int GetDungeonTimeCounter()
     {
-        throw new NotImplementedException("issue 6");
+        return dungeonTimeCounter;
     }
 
     public void GenerateTrainingDungeon(int trainingDungeon)
@@ -525,9 +719,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     {
         var haveMoved = false;
 
-        // Also gated on PlayerRangedListPoint, but the target comes from
-        // GetPlayerNearestRangedWarlockPoint.
-        if (PlayerRangedListPoint.Count != 0)
+        // Gated on the list its target comes from, GetPlayerNearestRangedWarlockPoint's.
+        if (PlayerRangedWarlockListPoint.Count != 0)
         {
             var playerPosition = GetPlayerNearestRangedWarlockPoint(thisNPC);
 

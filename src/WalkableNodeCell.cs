@@ -1,3 +1,4 @@
+using System.Collections;
 using Gamelogic.Grids;
 using UnityEngine;
 
@@ -23,23 +24,81 @@ public class WalkableNodeCell : MonoBehaviour
     public GameObject gameTargets;
     public GameObject gameTargetsPlayer;
 
+    // effects shown on the cell for a moment
+    public GameObject gameExplosionShadow;
+    public GameObject gameExplosivePentagram;
+    public GameObject gamePentagramOfSpawn;
+    public GameObject gameWarlockMagicAttack;
+
+    // managers, found in Awake
+    private GameManager gameManager;
+    private GameGenerator gameGenerator;
+
+    void Awake()
+    {
+        gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
+        gameGenerator = GameObject.FindGameObjectWithTag("generator").GetComponent<GameGenerator>();
+    }
+
+    /// <summary>
+    /// The scorch of a grenade that landed here; the grenade itself deals its damage.
+    /// </summary>
     public void SetExplosinoShadow()
     {
-        throw new System.NotImplementedException("issue 6");
+        StartCoroutine(ShowForAMoment(gameExplosionShadow, 0.5f));
     }
 
+    /// <summary>
+    /// The demon master's spell: the pentagram explodes at the height of the caster's 0.35 s glow,
+    /// within its 0.5 s cast, and hits the player on this cell or next to it (the spell aims next
+    /// to the player). A ready angel shield takes the hit instead, as with the other spells.
+    /// </summary>
     public void SetExplosivePentagram()
     {
-        throw new System.NotImplementedException("issue 6");
+        StartCoroutine(ShowForAMoment(gameExplosivePentagram, 0.5f));
+        StartCoroutine(ExplodePentagram());
     }
 
+    IEnumerator ExplodePentagram()
+    {
+        yield return new WaitForSeconds(0.35f);
+
+        var player = gameGenerator.Player1.GetComponent<Character>();
+        if (player.currentPositionCell.DistanceFrom(myFlatHexPoint) <= 1)
+        {
+            if (gameManager.HasAngelShield() && gameManager.GetMagicShieldCooldown() <= 0)
+            {
+                player.DesactivateShield();
+            }
+            else
+            {
+                player.GetHitFrom(gameObject, 1, 5);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The demon riser's spell: a demon (kind 1) rises on this cell at once if it is free, so the
+    /// next spell of the same turn picks another cell; the pentagram stays for a moment.
+    /// </summary>
     public void SetPentagramOfSpawn()
     {
-        throw new System.NotImplementedException("issue 6");
+        if (isWalkable && !isOcupied) gameGenerator.SpawnEnemyAt(1, myFlatHexPoint);
+        StartCoroutine(ShowForAMoment(gamePentagramOfSpawn, 0.5f));
     }
 
+    /// <summary>
+    /// The warlock's fire on this cell; FireDemonMagicOn deals its damage.
+    /// </summary>
     public void SetWarlockMagicAttack()
     {
-        throw new System.NotImplementedException("issue 6");
+        StartCoroutine(ShowForAMoment(gameWarlockMagicAttack, 0.5f));
+    }
+
+    IEnumerator ShowForAMoment(GameObject effect, float time)
+    {
+        effect.SetActive(true);
+        yield return new WaitForSeconds(time);
+        effect.SetActive(false);
     }
 }
