@@ -333,4 +333,25 @@ public class BoardTests : GameTest
         Type("wait 3");
         Assert.Equal(47, scene.Generator.GetDungeonTimeCounter());
     }
+
+    [Fact]
+    public void APentagramExplodesOnThePlayerOnlyNextToItAndRaisesADemonOnlyOnAFreeCell()
+    {
+        Board(Middle);
+        Cell(North(2)).SetExplosivePentagram();
+        Type("wait 1");
+        Assert.Equal(3, scene.Player.healthPoints);
+        Cell(North(1)).SetExplosivePentagram();
+        Assert.True(Cell(North(1)).gameExplosivePentagram.activeSelf);
+        Type("wait 1");
+        Assert.Equal(2, scene.Player.healthPoints);
+        Assert.False(Cell(North(1)).gameExplosivePentagram.activeSelf);
+
+        Cell(Middle).SetPentagramOfSpawn();
+        Cell(North(2)).SetPentagramOfSpawn();
+        Type("wait 1");
+        Assert.Equal(1, SpawnedEnemies);
+        Assert.Equal(1, scene.Enemies.Single(e => e.hasSpawn).typeOfCharacter);
+        Assert.True(Cell(North(2)).isOcupied);
+    }
 }
