@@ -133,7 +133,7 @@ public class Program
         var hearts = scene.Manager.playerHealthHearts.Where(h => h.activeInHierarchy)
             .Select(h => h.GetComponent<Image>().sprite == scene.Manager.spritesHearts[0] ? "♥" : "♡");
         text.AppendLine("hearts: " + string.Concat(hearts));
-        if (scene.Generator.GetGrid() != null)
+        if (scene.Manager.GameplayUIHolder.activeInHierarchy)
         {
             text.Append(Board());
         }

@@ -26,6 +26,30 @@ public class Scene
         "gameSprite",
     };
 
+    // UI objects that sit inside a panel and show whenever it shows (nothing in the code switches them).
+    static readonly Dictionary<string, string> panelOf = new Dictionary<string, string>
+    {
+        { "Dungeon1Panel", "NewGamePanel" }, { "Dungeon2Panel", "NewGamePanel" }, { "Dungeon3Panel", "NewGamePanel" },
+        { "Dungeon4Panel", "NewGamePanel" }, { "ButtonBackDungeons", "NewGamePanel" }, { "ButtonPlayDungeons", "NewGamePanel" },
+        { "ButtonJump", "GameplayUIHolder" }, { "ButtonKnives", "GameplayUIHolder" }, { "ButtonCrossbow", "GameplayUIHolder" },
+        { "ButtonExplosiveGrenade", "GameplayUIHolder" }, { "ButtonStunGrenade", "GameplayUIHolder" },
+        { "ButtonSkills", "GameplayUIHolder" }, { "ChestInfoText", "GameplayUIHolder" },
+        { "buttonRecharge", "SkillsPanel" }, { "buttonBasic", "SkillsPanel" }, { "buttonSpecial", "SkillsPanel" },
+        { "experiencePointsShow", "SkillsPanel" }, { "skillCostShows", "SkillsPanel" },
+        { "skillListButtons", "SkillsPanel" },
+        { "RemainingLoadoutPointsShow", "LoadoutPanel" }, { "numberOfBoltsLoadoutShow", "LoadoutPanel" },
+        { "numberOfKnivesLoadoutShow", "LoadoutPanel" }, { "numberOfHELoadoutShow", "LoadoutPanel" },
+        { "numberOfFlashLoadoutShow", "LoadoutPanel" }, { "IncreaseLoadoutButtons", "LoadoutPanel" }, { "DecreaseLoadoutButtons", "LoadoutPanel" },
+        { "Tutorial1FrontalAttacksLeft", "Tutorial1" }, { "Tutorial1SideAttackLeft", "Tutorial1" }, { "Tutorial1DoubleAttackLeft", "Tutorial1" },
+        { "Tutorial2Crossbow", "Tutorial2Weapons" }, { "Tutorial2Knives", "Tutorial2Weapons" }, { "Tutorial2HolyGrenade", "Tutorial2Weapons" },
+        { "Tutorial2StunGrenade", "Tutorial2Weapons" }, { "Tutorial2Jump", "Tutorial2Weapons" },
+        { "isFullScreenToogler1", "OptionsPanel" }, { "SoundFXSlider1", "OptionsPanel" }, { "AmbientSoundSlider1", "OptionsPanel" }, { "MusicSlider1", "OptionsPanel" },
+        { "isFullScreenToogler2", "OptionsPanelTraining" }, { "SoundFXSlider2", "OptionsPanelTraining" },
+        { "AmbientSoundSlider2", "OptionsPanelTraining" }, { "MusicSlider2", "OptionsPanelTraining" },
+        { "isFullScreenToogler3", "OptionsGameMenu" }, { "SoundFXSlider3", "OptionsGameMenu" },
+        { "AmbientSoundSlider3", "OptionsGameMenu" }, { "MusicSlider3", "OptionsGameMenu" },
+    };
+
     // Children a placeholder needs beyond the default four, where the code counts them.
     static readonly Dictionary<string, int> childrenOf = new Dictionary<string, int>
     {
@@ -85,6 +109,16 @@ public class Scene
 
         scene.Manager.Player1 = scene.Player.gameObject;
         Fill(scene.Manager, canvas.transform, true);
+        foreach (var inPanel in panelOf)
+        {
+            var panel = (GameObject)typeof(GameManager).GetField(inPanel.Value).GetValue(scene.Manager);
+            var field = typeof(GameManager).GetField(inPanel.Key).GetValue(scene.Manager);
+            foreach (var shown in field as GameObject[] ?? new[] { (GameObject)field })
+            {
+                shown.transform.SetParent(panel.transform);
+                shown.SetActive(true);
+            }
+        }
         scene.Generator.Player1 = scene.Player.gameObject;
         scene.Generator.NpcList = scene.Enemies.Select(e => e.gameObject).ToList();
         scene.Generator.characterVecCompensator = new Vector3(0, 0.5f, 0);
