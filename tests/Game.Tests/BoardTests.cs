@@ -19,10 +19,11 @@ public class BoardTests : GameTest
 
     WalkableNodeCell Cell(FlatHexPoint point) => scene.Generator.GetGrid()[point].GetComponent<WalkableNodeCell>();
 
-    /// <summary>A fresh scene with the player (3 hearts) at point, free to move.</summary>
+    /// <summary>A fresh scene in play with the player (3 hearts) at point, free to move.</summary>
     void Board(FlatHexPoint point)
     {
         Start();
+        scene.Manager.GameplayUIHolder.SetActive(true);
         scene.Player.currentPositionCell = point;
         Cell(point).isOcupied = true;
         scene.Player.healthPoints = 3;
