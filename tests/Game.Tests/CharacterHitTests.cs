@@ -10,14 +10,16 @@ using Xunit;
 /// </summary>
 public class CharacterHitTests : GameTest
 {
-    // Puts the player on the cell at (column, row) with the given health out of max.
+    // Puts the player on the cell at (column, row) with the given health out of max, in play and free to move.
     void PlacePlayer(int column, int row, int health, int max)
     {
+        scene.Manager.GameplayUIHolder.SetActive(true);
         scene.Player.currentPositionCell = Scene.PointOf(column, row);
         scene.Generator.GetGrid()[scene.Player.currentPositionCell].GetComponent<WalkableNodeCell>().isOcupied = true;
         scene.Player.healthPoints = health;
         scene.Player.maxHealthPoints = max;
         scene.Manager.UpdatePlayerHealth();
+        scene.Generator.SetPlayerCanMove(true);
     }
 
     // Spawns an enemy of that kind on the cell at (column, row) and returns it.
@@ -30,6 +32,12 @@ public class CharacterHitTests : GameTest
     WalkableNodeCell CellOf(Character character) =>
         scene.Generator.GetGrid()[character.currentPositionCell].GetComponent<WalkableNodeCell>();
 
+    string Click(int column, int row)
+    {
+        var point = Scene.PointOf(column, row);
+        return Type("click " + point.X + " " + point.Y);
+    }
+
     [Fact]
     public void HittingAnEnemyKillsItWithItsDeathShownAndItsCellFreed()
     {
@@ -38,16 +46,18 @@ public class CharacterHitTests : GameTest
         var archer = Spawn(2, 3, 4);
         Assert.Contains("enemy kind 2", Type("show"));
 
-        archer.GetHitFrom(scene.Player.gameObject, 1, 1);
-
+        Click(3, 4);
+        Type("wait 0.2");
         Assert.False(archer.hasSpawn);
         Assert.False(CellOf(archer).isOcupied);
         Assert.False(archer.characterMainSprite.activeSelf);
         Assert.True(archer.demonBodyPart1.activeSelf || archer.demonBodyPart3.activeSelf);
+
         var screen = Type("wait 1", "show");
         Assert.DoesNotContain("enemy kind 2", screen);
         Assert.False(archer.characterShadowSprite.activeSelf);
         Assert.Equal(1, ES2.Load<int>("main.txt?tag=demonsKilled"));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -55,16 +65,18 @@ public class CharacterHitTests : GameTest
     {
         Start();
         PlacePlayer(3, 3, 3, 3);
-        var warrior = Spawn(1, 3, 4);
+        Spawn(1, 3, 5);
 
-        warrior.ActionAttackCharacter(scene.Player.gameObject);
-        var screen = Type("wait 0.5", "show");
+        // One step north, then the warrior's turn: it stands next to the player and strikes.
+        Click(3, 4);
+        var screen = Type("wait 2", "show");
 
         Assert.Contains("hearts: ♥♥♡", screen);
         Assert.Equal(2, scene.Player.healthPoints);
         Assert.Equal(90, scene.Player.GetCurrentBeingHitScore());
         Assert.False(scene.Manager.hasNotTakeDamage);
         Assert.Equal(scene.Player.heroSprites[1], scene.Player.characterMainSprite.GetComponent<SpriteRenderer>().sprite);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -73,18 +85,25 @@ public class CharacterHitTests : GameTest
         Start();
         PlacePlayer(3, 3, 1, 3);
         scene.Manager.SetCurrentScore(730);
-        var warrior = Spawn(1, 3, 4);
+        Spawn(1, 3, 5);
 
-        warrior.ActionAttackCharacter(scene.Player.gameObject);
+        Click(3, 4);
         var screen = Type("wait 2", "show");
 
         Assert.Matches("(?m)^LosePanel", screen);
-        Assert.Contains("Score: 730", scene.Manager.newScoreShow1.GetComponent<Text>().text);
-        Assert.Contains("Your best: 730", scene.Manager.bestScoreShow1.GetComponent<Text>().text);
+        Assert.Contains("hearts: ♡♡♡", screen);
+        Assert.Equal("Score: 730", scene.Manager.newScoreShow1.GetComponent<Text>().text);
+        Assert.Equal("Your best: 730", scene.Manager.bestScoreShow1.GetComponent<Text>().text);
         Assert.Equal(730, ES2.Load<int>("main.txt?tag=score1"));
-        Assert.Contains(Social.Reports, r => r.Contains("730"));
+        Assert.Contains("score LEADERBOARD_ID_DUNGEON_1 730", Social.Reports);
         Assert.False(scene.Player.characterMainSprite.activeSelf);
         Assert.False(ES2.Load<bool>("main.txt?tag=hasSavedGame"));
+
+        // Input stays locked.
+        Click(3, 3);
+        Type("wait 1");
+        Assert.Equal(Scene.PointOf(3, 4), scene.Player.currentPositionCell);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -182,34 +201,53 @@ public class CharacterHitTests : GameTest
         Assert.Equal(90, scene.Player.GetCurrentBeingHitScore());
     }
 
-    [Fact]
-    public void AnEnemyKilledUnderThePlayerLeavesTheCellOccupied()
+    // Gives the player a skill learned in the skill panel (the flag PressLearnSkill sets).
+    void Learn(string skillFlag)
     {
-        Start();
-        var archer = Spawn(2, 5, 5);
-        // a jump kill: the player lands on the enemy's cell before the hit
-        PlacePlayer(5, 5, 3, 3);
-
-        archer.GetHitFrom(scene.Player.gameObject, 1, 1);
-
-        Assert.False(archer.hasSpawn);
-        Assert.True(CellOf(scene.Player).isOcupied);
+        typeof(GameManager).GetField(skillFlag, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(scene.Manager, true);
     }
 
     [Fact]
-    public void DemonSlayerHealsOnTheFirstKillOfATurn()
+    public void AJumpKillLeavesTheCellToThePlayer()
+    {
+        Start();
+        PlacePlayer(3, 3, 3, 3);
+        Learn("hasJumpKill");
+        var archer = Spawn(2, 3, 5);
+
+        Type("press PressJump");
+        Click(3, 5);
+        Type("wait 2");
+
+        Assert.False(archer.hasSpawn);
+        Assert.Equal(Scene.PointOf(3, 5), scene.Player.currentPositionCell);
+        Assert.True(CellOf(scene.Player).isOcupied);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void DemonSlayerHealsOnTheFirstKillOfATurnOnly()
     {
         Start();
         PlacePlayer(3, 3, 1, 3);
-        typeof(GameManager).GetField("hasDemonSlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(scene.Manager, true);
+        Learn("hasDemonSlayer");
+        Learn("hasDemonKiller");
+        // The arc attack of Demon Killer takes the two warriors beside the one struck: three kills in one turn.
+        Spawn(1, 3, 4);
+        foreach (var flank in new[] { FlatHexPoint.NorthWest, FlatHexPoint.NorthEast })
+        {
+            var point = scene.Player.currentPositionCell + flank;
+            Spawn(1, point.X, point.Y + point.X / 2);
+        }
 
-        Spawn(1, 3, 4).GetHitFrom(scene.Player.gameObject, 1, 1);
-        Spawn(1, 4, 4).GetHitFrom(scene.Player.gameObject, 1, 1);
+        Click(3, 4);
+        var screen = Type("wait 2", "show");
 
-        Assert.Equal(2, scene.Player.healthPoints);
-        Assert.Contains("hearts: ♥♥♡", Type("show"));
+        Assert.Equal(3, scene.Manager.demonsKilled);
+        Assert.Contains("hearts: ♥♥♡", screen);
         Assert.Equal(1, ES2.Load<int>("main.txt?tag=vampiric"));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
