@@ -90,34 +90,310 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         throw new NotImplementedException("issue 6");
     }
 
+    /// <summary>
+    /// Builds a training floor. Training 0 holds three dummies (kind 9): one alone, for frontal
+    /// and side attacks, and two on either side of cell 42, so a step between cells 42 and 50 hits
+    /// both at once for the double attack. Training 1 holds a row of three dummies for the
+    /// crossbow, the knives and both grenades, and leaves cells 49, 56 and 57 free, the cells the
+    /// jump task counts. Neither has stairs: SetEntrancePoint opens them once the tasks are met.
+    /// </summary>
     public void GenerateTrainingDungeon(int trainingDungeon)
     {
-        throw new NotImplementedException("issue 7");
+        ResetAllNPC();
+        ResetDungeon();
+        SpawnPlayerAt(6);
+        Player1.GetComponent<Character>().ShowCharacter();
+
+        if (trainingDungeon == 0)
+        {
+            SpawnEnemyAt(9, 28);
+            SpawnEnemyAt(9, 41);
+            SpawnEnemyAt(9, 43);
+        }
+
+        if (trainingDungeon == 1)
+        {
+            SpawnEnemyAt(9, 34);
+            SpawnEnemyAt(9, 36);
+            SpawnEnemyAt(9, 38);
+        }
     }
 
+    /// <summary>
+    /// Builds level `level` of dungeon `dungeon` (0 to 3): lava, the player on cell 6, the stairs
+    /// on cell 81, now and then a chest, and the dungeon's enemies. Level 23 has the dungeon's
+    /// boss alone instead, and cell 81 is the ending, closed until the boss dies.
+    /// </summary>
+    public void GenerateNewDungeon(int dungeon, int level)
+    {
+        ResetAllNPC();
+        ResetDungeon();
+
+        // Lava is thrown again until the start can still walk to cell 81 around it.
+        do
+        {
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                transform.GetChild(i).GetComponent<WalkableNodeCell>().isLava = false;
+                transform.GetChild(i).GetComponent<WalkableNodeCell>().isWalkable = true;
+            }
+
+            for (int i = 0; i < 12; i++)
+            {
+                int randomInt = UnityEngine.Random.Range(0, transform.childCount);
+                if (randomInt != 6 && randomInt != 81)
+                {
+                    transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isLava = true;
+                    transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isWalkable = false;
+                }
+            }
+        }
+        while (!isPossibleToGetToEnding());
+
+        SpawnPlayerAt(6);
+
+        // Stairs and ending are not walkable, so no enemy spawns or walks on them; the player
+        // reaches the stairs through IsCellAccessibleWithEntrance.
+        WalkableNodeCell lastCell = transform.GetChild(81).GetComponent<WalkableNodeCell>();
+        lastCell.isWalkable = false;
+        if (level < 23)
+        {
+            lastCell.isEntrance = true;
+        }
+        else
+        {
+            lastCell.isEnding = true;
+        }
+
+        // One level in three has a chest, on a free cell away from the start. It is not walkable
+        // either; the player opens it through IsCellAccessibleWithChest.
+        if (UnityEngine.Random.Range(0, 3) == 0)
+        {
+            while (true)
+            {
+                int randomInt = UnityEngine.Random.Range(10, transform.childCount);
+                if (transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isWalkable &&
+                    !transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isOcupied)
+                {
+                    transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isChest = true;
+                    transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isWalkable = false;
+                    break;
+                }
+            }
+        }
+
+        if (level < 23)
+        {
+            // One enemy more every three levels, from one on levels 1 and 2 to eight on levels 21
+            // and 22, each of a kind taken at random from the dungeon's set.
+            for (int i = 0; i < 1 + level / 3; i++)
+            {
+                SpawnGroupsOfEnemies(1, gameManager.GetDungeonEnemies()[UnityEngine.Random.Range(0, gameManager.GetDungeonEnemies().Length)]);
+            }
+        }
+        else
+        {
+            SpawnGroupsOfEnemies(1, gameManager.GetDungeonBoss());
+            StartCoroutine("CheckForBossDeath");
+        }
+    }
+
+    /// <summary>
+    /// Rebuilds the floor saved by SaveGameLevel and puts the player back on the cell saved as
+    /// PlayerPosition. The enemies come back through LoadNPC.
+    /// </summary>
     public void GenerateLoadedDungeon(int dungeon)
     {
-        throw new NotImplementedException("issue 7");
+        ResetAllNPC();
+        ResetDungeon();
+
+        bool[] isWalkable = ES2.LoadArray<bool>("game.txt?tag=isWalkable");
+        bool[] isLava = ES2.LoadArray<bool>("game.txt?tag=isLava");
+        bool[] isEntrance = ES2.LoadArray<bool>("game.txt?tag=isEntrance");
+        bool[] isEnding = ES2.LoadArray<bool>("game.txt?tag=isEnding");
+        bool[] isChest = ES2.LoadArray<bool>("game.txt?tag=isChest");
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            WalkableNodeCell cell = transform.GetChild(i).GetComponent<WalkableNodeCell>();
+            cell.isWalkable = isWalkable[i];
+            cell.isLava = isLava[i];
+            cell.isEntrance = isEntrance[i];
+            cell.isEnding = isEnding[i];
+            cell.isChest = isChest[i];
+        }
+
+        SpawnPlayerAt(ES2.Load<int>("game.txt?tag=PlayerPosition"));
     }
 
+    /// <summary>
+    /// Saves what the cells hold, one array a flag, in child order. Occupancy is not saved: the
+    /// player and LoadNPC's BuildNPC take their cells again.
+    /// </summary>
     public void SaveGameLevel()
     {
-        throw new NotImplementedException("issue 7");
+        bool[] isWalkable = new bool[transform.childCount];
+        bool[] isLava = new bool[transform.childCount];
+        bool[] isEntrance = new bool[transform.childCount];
+        bool[] isEnding = new bool[transform.childCount];
+        bool[] isChest = new bool[transform.childCount];
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            WalkableNodeCell cell = transform.GetChild(i).GetComponent<WalkableNodeCell>();
+            isWalkable[i] = cell.isWalkable;
+            isLava[i] = cell.isLava;
+            isEntrance[i] = cell.isEntrance;
+            isEnding[i] = cell.isEnding;
+            isChest[i] = cell.isChest;
+        }
+
+        ES2.Save(isWalkable, "game.txt?tag=isWalkable");
+        ES2.Save(isLava, "game.txt?tag=isLava");
+        ES2.Save(isEntrance, "game.txt?tag=isEntrance");
+        ES2.Save(isEnding, "game.txt?tag=isEnding");
+        ES2.Save(isChest, "game.txt?tag=isChest");
     }
 
+    /// <summary>
+    /// Saves the NPCs of NpcList, one array a field, in list order: spawned or not, kind, cell
+    /// (its child index), health, spawn timer and stun.
+    /// </summary>
     public void SaveNPC()
     {
-        throw new NotImplementedException("issue 7");
+        bool[] hasSpawn = new bool[NpcList.Count];
+        int[] typeOfCharacter = new int[NpcList.Count];
+        int[] position = new int[NpcList.Count];
+        int[] healthPoints = new int[NpcList.Count];
+        int[] spawnDemonTimer = new int[NpcList.Count];
+        bool[] isStunned = new bool[NpcList.Count];
+        int[] stunTimer = new int[NpcList.Count];
+        for (int i = 0; i < NpcList.Count; i++)
+        {
+            Character npc = NpcList[i].GetComponent<Character>();
+            hasSpawn[i] = npc.hasSpawn;
+            typeOfCharacter[i] = npc.typeOfCharacter;
+            // An NPC that is not spawned has no cell of its own.
+            if (npc.hasSpawn)
+            {
+                position[i] = grid[npc.currentPositionCell].GetComponent<WalkableNodeCell>().numberInGrid;
+            }
+            healthPoints[i] = npc.healthPoints;
+            spawnDemonTimer[i] = npc.spawnDemonTimer;
+            isStunned[i] = npc.isStunned;
+            stunTimer[i] = npc.stunTimer;
+        }
+
+        ES2.Save(hasSpawn, "game.txt?tag=NPChasSpawn");
+        ES2.Save(typeOfCharacter, "game.txt?tag=NPCtypeOfCharacter");
+        ES2.Save(position, "game.txt?tag=NPCposition");
+        ES2.Save(healthPoints, "game.txt?tag=NPChealthPoints");
+        ES2.Save(spawnDemonTimer, "game.txt?tag=NPCspawnDemonTimer");
+        ES2.Save(isStunned, "game.txt?tag=NPCisStunned");
+        ES2.Save(stunTimer, "game.txt?tag=NPCstunTimer");
     }
 
+    /// <summary>
+    /// Gives back the NPCs saved by SaveNPC; BuildNPC puts each spawned one on its cell. Call it
+    /// after GenerateLoadedDungeon. A boss level whose ending is still closed waits for the boss
+    /// again.
+    /// </summary>
     public void LoadNPC()
     {
-        throw new NotImplementedException("issue 7");
+        bool[] hasSpawn = ES2.LoadArray<bool>("game.txt?tag=NPChasSpawn");
+        int[] typeOfCharacter = ES2.LoadArray<int>("game.txt?tag=NPCtypeOfCharacter");
+        int[] position = ES2.LoadArray<int>("game.txt?tag=NPCposition");
+        int[] healthPoints = ES2.LoadArray<int>("game.txt?tag=NPChealthPoints");
+        int[] spawnDemonTimer = ES2.LoadArray<int>("game.txt?tag=NPCspawnDemonTimer");
+        bool[] isStunned = ES2.LoadArray<bool>("game.txt?tag=NPCisStunned");
+        int[] stunTimer = ES2.LoadArray<int>("game.txt?tag=NPCstunTimer");
+        for (int i = 0; i < NpcList.Count; i++)
+        {
+            Character npc = NpcList[i].GetComponent<Character>();
+            npc.hasSpawn = hasSpawn[i];
+            if (npc.hasSpawn)
+            {
+                npc.typeOfCharacter = typeOfCharacter[i];
+                npc.currentPositionCell = transform.GetChild(position[i]).GetComponent<WalkableNodeCell>().myFlatHexPoint;
+                npc.healthPoints = healthPoints[i];
+                npc.spawnDemonTimer = spawnDemonTimer[i];
+                npc.isStunned = isStunned[i];
+                npc.stunTimer = stunTimer[i];
+                npc.BuildNPC();
+            }
+        }
+
+        if (transform.GetChild(81).GetComponent<WalkableNodeCell>().isEnding &&
+            !transform.GetChild(81).GetComponent<WalkableNodeCell>().isWalkable)
+        {
+            StartCoroutine("CheckForBossDeath");
+        }
     }
 
+    /// <summary>
+    /// Takes every NPC off the board: not spawned, not stunned, hidden, its cell freed.
+    /// </summary>
     public void ResetAllNPC()
     {
-        throw new NotImplementedException("issue 7");
+        StopCoroutine("CheckForBossDeath");
+        for (int i = 0; i < NpcList.Count; i++)
+        {
+            Character npc = NpcList[i].GetComponent<Character>();
+            if (npc.hasSpawn)
+            {
+                grid[npc.currentPositionCell].GetComponent<WalkableNodeCell>().isOcupied = false;
+            }
+
+            npc.hasSpawn = false;
+            npc.canAction = true;
+            npc.spawnDemonTimer = 0;
+            npc.ResetCharacter();
+            npc.characterMainSprite.SetActive(false);
+            npc.characterShadowSprite.SetActive(false);
+            npc.characterWeaponSprite.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Empties every cell: walkable, free, no lava, stairs, ending or chest, no target shown.
+    /// </summary>
+    private void ResetDungeon()
+    {
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            WalkableNodeCell cell = transform.GetChild(i).GetComponent<WalkableNodeCell>();
+            cell.isWalkable = true;
+            cell.isOcupied = false;
+            cell.isLava = false;
+            cell.isEntrance = false;
+            cell.isEnding = false;
+            cell.isChest = false;
+            cell.gameTargetsPlayer.SetActive(false);
+        }
+
+        DisableAllPointsInRange();
+    }
+
+    /// <summary>
+    /// Puts the player on the cell of child idLocation, the way SpawnEnemyAt places an enemy.
+    /// </summary>
+    private void SpawnPlayerAt(int idLocation)
+    {
+        Player1.GetComponent<Character>().currentPositionCell = transform.GetChild(idLocation).GetComponent<WalkableNodeCell>().myFlatHexPoint;
+        transform.GetChild(idLocation).GetComponent<WalkableNodeCell>().isOcupied = true;
+        Player1.transform.position = transform.GetChild(idLocation).transform.position + characterVecCompensator;
+        Player1.GetComponent<Character>().SetSortingLayer(transform.GetChild(idLocation).GetComponent<WalkableNodeCell>().gameSprite.GetComponent<SpriteRenderer>().sortingOrder);
+    }
+
+    /// <summary>
+    /// Waits until no boss (kind 6, 7, 8 or 10) is spawned any more, then opens the ending on cell
+    /// 81. Started by name, so ResetAllNPC can stop it by name.
+    /// </summary>
+    private IEnumerator CheckForBossDeath()
+    {
+        yield return new WaitUntil(() => !NpcList.Exists(npc => npc.GetComponent<Character>().hasSpawn &&
+            (npc.GetComponent<Character>().typeOfCharacter == 6 || npc.GetComponent<Character>().typeOfCharacter == 7 ||
+             npc.GetComponent<Character>().typeOfCharacter == 8 || npc.GetComponent<Character>().typeOfCharacter == 10)));
+
+        transform.GetChild(81).GetComponent<WalkableNodeCell>().isWalkable = true;
     }
 
     /// <summary>

@@ -192,6 +192,10 @@ public partial class GameManager : MonoBehaviour
     // selected options from menu 
     private int dungeonChoosen;
     private int currentDungeonLevel;
+
+    // enemy kinds of the chosen dungeon and its boss, set by SetDungeon1Enemies..SetDungeon4Enemies
+    private int[] dungeonEnemies;
+    private int dungeonBoss;
     
     // show which ability is selected to activate
     private int abilityNumberSelected;
@@ -382,6 +386,16 @@ public partial class GameManager : MonoBehaviour
     public int GetCurrentDungeonLevel()
     {
         return currentDungeonLevel;
+    }
+
+    public int[] GetDungeonEnemies()
+    {
+        return dungeonEnemies;
+    }
+
+    public int GetDungeonBoss()
+    {
+        return dungeonBoss;
     }
 
     /// <summary>

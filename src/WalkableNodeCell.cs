@@ -22,6 +22,21 @@ public class WalkableNodeCell : MonoBehaviour
     public GameObject gameSprite;
     public GameObject gameTargets;
     public GameObject gameTargetsPlayer;
+    public GameObject lavaSprite;
+    public GameObject entranceSprite;
+    public GameObject endingSprite;
+    public GameObject chestSprite;
+
+    /// <summary>
+    /// Keeps the lava, stairs, ending and chest sprites in step with the flags, whoever sets them.
+    /// </summary>
+    void Update()
+    {
+        lavaSprite.SetActive(isLava);
+        entranceSprite.SetActive(isEntrance);
+        endingSprite.SetActive(isEnding);
+        chestSprite.SetActive(isChest);
+    }
 
     public void SetExplosinoShadow()
     {

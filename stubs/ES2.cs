@@ -1,8 +1,9 @@
 // Stand-in for Easy Save 2 (ES2, the asset-store save library): a small working replacement
 // written from the game's callers. A key "main.txt?tag=score1" names a file and a tag; each file
 // lives in the save folder (environment variable GAME_SAVE_DIR, else "save/" under the current
-// directory) and holds one "tag=value" line per tag, values in invariant culture. Every call reads
-// the file afresh and every Save writes it through, so a restarted program reads back its saves.
+// directory) and holds one "tag=value" line per tag, values in invariant culture (an array's values
+// joined by commas). Every call reads the file afresh and every Save writes it through, so a
+// restarted program reads back its saves.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,6 +31,27 @@ public static class ES2
                 foreach (var l in lines) w.Write(l.Key + "=" + l.Value + "\n");
             File.Move(temp, path, true);
         }
+    }
+
+    /// <summary>Saves an array as one tag, its values separated by commas.</summary>
+    public static void Save<T>(T[] value, string key)
+    {
+        var texts = new List<string>();
+        foreach (T item in value)
+            texts.Add(item is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : item.ToString());
+        Save(string.Join(",", texts), key);
+    }
+
+    /// <summary>Reads an array saved by Save(T[], key).</summary>
+    public static T[] LoadArray<T>(string key)
+    {
+        string text = Load<string>(key);
+        if (text.Length == 0) return new T[0];
+        string[] parts = text.Split(',');
+        var values = new T[parts.Length];
+        for (int i = 0; i < parts.Length; i++)
+            values[i] = typeof(T) == typeof(bool) ? (T)(object)bool.Parse(parts[i]) : (T)Convert.ChangeType(parts[i], typeof(T), CultureInfo.InvariantCulture);
+        return values;
     }
 
     /// <summary>Reads a saved value; throws when the file or the tag does not exist.</summary>

@@ -64,7 +64,7 @@ public class Scene
         {
             for (var column = 0; column < BoardWidth; column++)
             {
-                var cell = new GameObject("Cell " + (row * BoardWidth + column), typeof(SpriteCell), typeof(WalkableNodeCell));
+                var cell = new GameObject((row * BoardWidth + column).ToString(), typeof(SpriteCell), typeof(WalkableNodeCell));
                 cell.transform.SetParent(generatorObject.transform);
                 cell.transform.localPosition = new Vector3(column * 1.5f, row * 1.732f + (column % 2) * 0.866f, 0);
                 Fill(cell.GetComponent<WalkableNodeCell>(), cell.transform);
