@@ -120,6 +120,33 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     }
 
     /// <summary>
+    /// Rebuilds the floor saved by SaveGameLevel and puts the player back on the cell saved as
+    /// PlayerPosition. The enemies come back through LoadNPC.
+    /// </summary>
+    public void GenerateLoadedDungeon(int dungeon)
+    {
+        ResetAllNPC();
+        ResetDungeon();
+
+        bool[] isWalkable = ES2.LoadArray<bool>("game.txt?tag=isWalkable");
+        bool[] isLava = ES2.LoadArray<bool>("game.txt?tag=isLava");
+        bool[] isEntrance = ES2.LoadArray<bool>("game.txt?tag=isEntrance");
+        bool[] isEnding = ES2.LoadArray<bool>("game.txt?tag=isEnding");
+        bool[] isChest = ES2.LoadArray<bool>("game.txt?tag=isChest");
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            WalkableNodeCell cell = transform.GetChild(i).GetComponent<WalkableNodeCell>();
+            cell.isWalkable = isWalkable[i];
+            cell.isLava = isLava[i];
+            cell.isEntrance = isEntrance[i];
+            cell.isEnding = isEnding[i];
+            cell.isChest = isChest[i];
+        }
+
+        SpawnPlayerAt(ES2.Load<int>("game.txt?tag=PlayerPosition"));
+    }
+
+    /// <summary>
     /// Builds level `level` of dungeon `dungeon` (0 to 3): lava, the player on cell 6, the stairs
     /// on cell 81, now and then a chest, and the dungeon's enemies. Level 23 has the dungeon's
     /// boss alone instead, and cell 81 is the ending, closed until the boss dies.
@@ -196,33 +223,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             SpawnGroupsOfEnemies(1, gameManager.GetDungeonBoss());
             StartCoroutine("CheckForBossDeath");
         }
-    }
-
-    /// <summary>
-    /// Rebuilds the floor saved by SaveGameLevel and puts the player back on the cell saved as
-    /// PlayerPosition. The enemies come back through LoadNPC.
-    /// </summary>
-    public void GenerateLoadedDungeon(int dungeon)
-    {
-        ResetAllNPC();
-        ResetDungeon();
-
-        bool[] isWalkable = ES2.LoadArray<bool>("game.txt?tag=isWalkable");
-        bool[] isLava = ES2.LoadArray<bool>("game.txt?tag=isLava");
-        bool[] isEntrance = ES2.LoadArray<bool>("game.txt?tag=isEntrance");
-        bool[] isEnding = ES2.LoadArray<bool>("game.txt?tag=isEnding");
-        bool[] isChest = ES2.LoadArray<bool>("game.txt?tag=isChest");
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            WalkableNodeCell cell = transform.GetChild(i).GetComponent<WalkableNodeCell>();
-            cell.isWalkable = isWalkable[i];
-            cell.isLava = isLava[i];
-            cell.isEntrance = isEntrance[i];
-            cell.isEnding = isEnding[i];
-            cell.isChest = isChest[i];
-        }
-
-        SpawnPlayerAt(ES2.Load<int>("game.txt?tag=PlayerPosition"));
     }
 
     /// <summary>
