@@ -91,17 +91,19 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     }
 
     /// <summary>
-    /// Builds a training floor. Training 0 holds three dummies (kind 9): one alone, for frontal
-    /// and side attacks, and two on either side of cell 42, so a step between cells 42 and 50 hits
-    /// both at once for the double attack. Training 1 holds a row of three dummies for the
-    /// crossbow, the knives and both grenades, and leaves cells 49, 56 and 57 free, the cells the
-    /// jump task counts. Neither has stairs: SetEntrancePoint opens them once the tasks are met.
+    /// Builds a training floor, the player on cell 6. trainingDungeon 0 (Training 1) holds three
+    /// dummies (kind 9): one alone, for frontal and side attacks, and two on either side of cell
+    /// 42, so a step between cells 42 and 50 hits both at once for the double attack.
+    /// trainingDungeon 1 (Training 2) holds a row of three dummies for the crossbow, the knives and
+    /// both grenades, and leaves cells 49, 56 and 57 free, the cells the jump task counts. Neither
+    /// has stairs: SetEntrancePoint opens them once the tasks are met.
     /// </summary>
     public void GenerateTrainingDungeon(int trainingDungeon)
     {
         ResetAllNPC();
         ResetDungeon();
         SpawnPlayerAt(6);
+        // Training 1's stairs faded the player away.
         Player1.GetComponent<Character>().ShowCharacter();
 
         if (trainingDungeon == 0)
@@ -147,16 +149,17 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     }
 
     /// <summary>
-    /// Builds level `level` of dungeon `dungeon` (0 to 3): lava, the player on cell 6, the stairs
-    /// on cell 81, now and then a chest, and the dungeon's enemies. Level 23 has the dungeon's
-    /// boss alone instead, and cell 81 is the ending, closed until the boss dies.
+    /// Builds a campaign level: lava, the player on cell 6, the stairs on cell 81, now and then a
+    /// chest, and enemies of the set GameManager.GetDungeonEnemies gives. Level 23 has the boss of
+    /// GetDungeonBoss alone instead, and cell 81 is the ending, closed until the boss dies.
     /// </summary>
     public void GenerateNewDungeon(int dungeon, int level)
     {
         ResetAllNPC();
         ResetDungeon();
 
-        // Lava is thrown again until the start can still walk to cell 81 around it.
+        // Twelve throws of lava, never on the start or the end cell, thrown again until the start
+        // can still walk around them to cell 81.
         do
         {
             for (int i = 0; i < transform.childCount; i++)
