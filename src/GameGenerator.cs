@@ -103,8 +103,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         ResetAllNPC();
         ResetDungeon();
         SpawnPlayerAt(6);
-        // Training 1's stairs faded the player away.
+        // Training 1's stairs faded the player away, and nothing before showed his hearts.
         Player1.GetComponent<Character>().ShowCharacter();
+        gameManager.UpdatePlayerHealth();
 
         if (trainingDungeon == 0)
         {
