@@ -327,11 +327,12 @@ public class BoardTests : GameTest
         scene.Generator.SetEntrancePoint();
         Assert.True(Cell(stairs).isEntrance);
         Click(stairs);
-        Type("wait 1");
+        // On the stairs from 0.4 s, past the count's next second at 0.5 s, and before the next
+        // floor is built behind the black fader at 0.9 s.
+        Type("wait 0.7");
         Assert.Equal(stairs, scene.Player.currentPositionCell);
         // 100 for not being hit, 100 less the 2 steps, 47 of time and 100 for a cleared floor.
         Assert.Equal(100 + 98 + 47 + 100, scene.Manager.GetCurrentScore());
-        Type("wait 3");
         Assert.Equal(47, scene.Generator.GetDungeonTimeCounter());
     }
 
