@@ -215,6 +215,12 @@ public class DungeonTests : GameTest
         }
         // Now and then: some levels have their chest, most do not.
         Assert.InRange(chests, 30, 110);
+
+        // The cells show what they hold from the next frame.
+        Type("wait 0.1");
+        Assert.All(Enumerable.Range(0, 88).Select(Cell), c => Assert.Equal((c.isLava, c.isEntrance, c.isEnding, c.isChest),
+            (c.lavaSprite.activeSelf, c.entranceSprite.activeSelf, c.endingSprite.activeSelf, c.chestSprite.activeSelf)));
+        Assert.Contains(Enumerable.Range(0, 88).Select(Cell), c => c.lavaSprite.activeSelf);
     }
 
     [Fact]
