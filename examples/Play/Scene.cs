@@ -48,6 +48,7 @@ public class Scene
         { "AmbientSoundSlider2", "OptionsPanelTraining" }, { "MusicSlider2", "OptionsPanelTraining" },
         { "isFullScreenToogler3", "OptionsGameMenu" }, { "SoundFXSlider3", "OptionsGameMenu" },
         { "AmbientSoundSlider3", "OptionsGameMenu" }, { "MusicSlider3", "OptionsGameMenu" },
+        { "newScoreShow1", "LosePanel" }, { "bestScoreShow1", "LosePanel" }, { "newScoreShow2", "WinPanel" }, { "bestScoreShow2", "WinPanel" },
     };
 
     // Children a placeholder needs beyond the default four, where the code counts them.

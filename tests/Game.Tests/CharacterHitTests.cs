@@ -90,10 +90,8 @@ public class CharacterHitTests : GameTest
         Click(3, 4);
         var screen = Type("wait 2", "show");
 
-        Assert.Matches("(?m)^LosePanel", screen);
+        Assert.Contains("LosePanel \"Score: 730\" \"Your best: 730\"", screen);
         Assert.Contains("hearts: ♡♡♡", screen);
-        Assert.Equal("Score: 730", scene.Manager.newScoreShow1.GetComponent<Text>().text);
-        Assert.Equal("Your best: 730", scene.Manager.bestScoreShow1.GetComponent<Text>().text);
         Assert.Equal(730, ES2.Load<int>("main.txt?tag=score1"));
         Assert.Contains("score LEADERBOARD_ID_DUNGEON_1 730", Social.Reports);
         Assert.False(scene.Player.characterMainSprite.activeSelf);
