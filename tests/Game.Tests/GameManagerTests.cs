@@ -192,7 +192,6 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 (SetPlayerCanMove) and issue 7 (GenerateNewDungeon)
-    [Trait("needs", "issues 5-7")]
     [Theory]
     [InlineData(0, "Baal")]
     [InlineData(1, "Malphas")]
@@ -219,7 +218,6 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 and issue 7
-    [Trait("needs", "issues 5-7")]
     [Fact]
     public void GoingDownALevelEarnsAnExperiencePointAndTheMusicFollowsTheLevel()
     {
@@ -244,7 +242,6 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 (the run set-up blocks movement before the intro panel)
-    [Trait("needs", "issues 5-7")]
     [Fact]
     public void ASkillIsLearnedWithTheExperienceOfTheBoosts()
     {
@@ -267,7 +264,6 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 and issue 7
-    [Trait("needs", "issues 5-7")]
     [Fact]
     public void AfterDeathRetryStartsAgainAndReturnToMenuLeavesTheRun()
     {
@@ -296,7 +292,6 @@ public class GameManagerTests : GameTest
     }
 
     // needs issue 6 and issue 7
-    [Trait("needs", "issues 5-7")]
     [Fact]
     public void TheWinPanelLeadsBackToTheMenuAndTheNextRunHasTheBoost()
     {
