@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// GameManager's menus, settings, language, loadout, campaign start, level change and way back to
-/// the menu (issue 8). Tests marked "needs issue 6/7" build levels through GameGenerator.
+/// the menu (issue 8).
 /// </summary>
 public class GameManagerTests : GameTest
 {
@@ -191,7 +191,6 @@ public class GameManagerTests : GameTest
         Assert.Equal(0.8f, manager.normalLevelsMusic.volume);
     }
 
-    // needs issue 6 (SetPlayerCanMove) and issue 7 (GenerateNewDungeon)
     [Theory]
     [InlineData(0, "Baal")]
     [InlineData(1, "Malphas")]
@@ -217,7 +216,6 @@ public class GameManagerTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    // needs issue 6 and issue 7
     [Fact]
     public void GoingDownALevelEarnsAnExperiencePointAndTheMusicFollowsTheLevel()
     {
@@ -241,7 +239,6 @@ public class GameManagerTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    // needs issue 6 (the run set-up blocks movement before the intro panel)
     [Fact]
     public void ASkillIsLearnedWithTheExperienceOfTheBoosts()
     {
@@ -263,7 +260,6 @@ public class GameManagerTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    // needs issue 6 and issue 7
     [Fact]
     public void AfterDeathRetryStartsAgainAndReturnToMenuLeavesTheRun()
     {
@@ -291,7 +287,6 @@ public class GameManagerTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    // needs issue 6 and issue 7
     [Fact]
     public void TheWinPanelLeadsBackToTheMenuAndTheNextRunHasTheBoost()
     {
