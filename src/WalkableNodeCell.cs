@@ -28,17 +28,6 @@ public class WalkableNodeCell : MonoBehaviour
     public GameObject endingSprite;
     public GameObject chestSprite;
 
-    /// <summary>
-    /// Keeps the lava, stairs, ending and chest sprites in step with the flags, whoever sets them.
-    /// </summary>
-    void Update()
-    {
-        lavaSprite.SetActive(isLava);
-        entranceSprite.SetActive(isEntrance);
-        endingSprite.SetActive(isEnding);
-        chestSprite.SetActive(isChest);
-    }
-
     // effects shown on the cell for a moment
     public GameObject gameExplosionShadow;
     public GameObject gameExplosivePentagram;
@@ -53,6 +42,17 @@ public class WalkableNodeCell : MonoBehaviour
     {
         gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
         gameGenerator = GameObject.FindGameObjectWithTag("generator").GetComponent<GameGenerator>();
+    }
+
+    /// <summary>
+    /// Keeps the lava, stairs, ending and chest sprites in step with the flags, whoever sets them.
+    /// </summary>
+    void Update()
+    {
+        lavaSprite.SetActive(isLava);
+        entranceSprite.SetActive(isEntrance);
+        endingSprite.SetActive(isEnding);
+        chestSprite.SetActive(isChest);
     }
 
     /// <summary>
