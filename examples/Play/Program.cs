@@ -74,6 +74,11 @@ public class Program
         {
             Debug.LogException(e.InnerException);
         }
+        catch (Exception e)
+        {
+            // As Unity does with an exception thrown by a script's event handler.
+            Debug.LogException(e);
+        }
     }
 
     // A UI event: the public method of GameManager that a button, slider or toggle calls.
