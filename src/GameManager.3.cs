@@ -111,30 +111,7 @@ public partial class GameManager : MonoBehaviour
         // Options only open while the hero is alive.
         if (Player1.GetComponent<Character>().healthPoints > 0)
         {
-            // Each setting has three copies of its control, and all three are refreshed from the
-            // stored value so they agree whichever panel is shown.
-            bool isFullScreenCurrentValue = ES2.Load<bool>("main.txt?tag=isFullscreen");
-            float soundFXCurrentValue = ES2.Load<float>("main.txt?tag=soundFX");
-            float ambientFXCurrentValue = ES2.Load<float>("main.txt?tag=ambientFX");
-            float musicFXCurrentValue = ES2.Load<float>("main.txt?tag=musicFX");
-
-            // Assigning Toggle.isOn or Slider.value raises the control's change event when the
-            // value differs, so any handlers wired to these controls run during this refresh.
-            isFullScreenToogler1.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
-            isFullScreenToogler2.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
-            isFullScreenToogler3.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
-
-            SoundFXSlider1.GetComponent<Slider>().value = soundFXCurrentValue;
-            SoundFXSlider2.GetComponent<Slider>().value = soundFXCurrentValue;
-            SoundFXSlider3.GetComponent<Slider>().value = soundFXCurrentValue;
-
-            AmbientSoundSlider1.GetComponent<Slider>().value = ambientFXCurrentValue;
-            AmbientSoundSlider2.GetComponent<Slider>().value = ambientFXCurrentValue;
-            AmbientSoundSlider3.GetComponent<Slider>().value = ambientFXCurrentValue;
-
-            MusicSlider1.GetComponent<Slider>().value = musicFXCurrentValue;
-            MusicSlider2.GetComponent<Slider>().value = musicFXCurrentValue;
-            MusicSlider3.GetComponent<Slider>().value = musicFXCurrentValue;
+            RefreshOptionsControls();
 
             clickNormalAudio.Play();
 
@@ -472,11 +449,22 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void PressSettings()
     {
+        RefreshOptionsControls();
+        clickNormalAudio.Play();
+        OptionsGameMenu.SetActive(true);
+    }
+
+    void RefreshOptionsControls()
+    {
+        // Each setting has three copies of its control, and all three are refreshed from the
+        // stored value so they agree whichever panel is shown.
         bool isFullScreenCurrentValue = ES2.Load<bool>("main.txt?tag=isFullscreen");
         float soundFXCurrentValue = ES2.Load<float>("main.txt?tag=soundFX");
         float ambientFXCurrentValue = ES2.Load<float>("main.txt?tag=ambientFX");
         float musicFXCurrentValue = ES2.Load<float>("main.txt?tag=musicFX");
 
+        // Assigning Toggle.isOn or Slider.value raises the control's change event when the
+        // value differs, so any handlers wired to these controls run during this refresh.
         isFullScreenToogler1.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
         isFullScreenToogler2.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
         isFullScreenToogler3.GetComponent<Toggle>().isOn = isFullScreenCurrentValue;
@@ -492,9 +480,6 @@ public partial class GameManager : MonoBehaviour
         MusicSlider1.GetComponent<Slider>().value = musicFXCurrentValue;
         MusicSlider2.GetComponent<Slider>().value = musicFXCurrentValue;
         MusicSlider3.GetComponent<Slider>().value = musicFXCurrentValue;
-
-        clickNormalAudio.Play();
-        OptionsGameMenu.SetActive(true);
     }
 
     /// <summary>
