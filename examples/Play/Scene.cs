@@ -201,7 +201,8 @@ public class Scene
     static GameObject Blank(string name, Transform parent)
     {
         var blank = new GameObject(name, typeof(RectTransform), typeof(SpriteRenderer), typeof(ParticleSystem),
-            typeof(Image), typeof(Text), typeof(TextMeshPro), typeof(Button), typeof(Slider), typeof(Toggle));
+            typeof(Image), typeof(Text), typeof(TextMeshPro), typeof(MeshRenderer), typeof(Button), typeof(Slider),
+            typeof(Toggle));
         blank.transform.SetParent(parent);
         return blank;
     }

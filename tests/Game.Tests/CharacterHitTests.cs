@@ -249,6 +249,48 @@ public class CharacterHitTests : GameTest
     }
 
     [Fact]
+    public void AChargeKillsTheEnemyAheadWithItsMessageAndPlayGoesOn()
+    {
+        Start();
+        PlacePlayer(3, 3, 3, 3);
+        Learn("hasChargeAttack");
+        var warrior = Spawn(1, 3, 5);
+
+        // The first step north lands next to the warrior, which the charge strikes.
+        Click(3, 6);
+        Type("wait 0.5");
+        Assert.False(warrior.hasSpawn);
+        Assert.Contains(scene.Manager.PlayerMessageTexts, m => m.activeSelf && m.GetComponent<TMPro.TextMeshPro>().text == "CHARGE!");
+        Type("wait 1");
+        Click(2, 6);
+        Type("wait 1");
+        Assert.Equal(Scene.PointOf(2, 6), scene.Player.currentPositionCell);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AShieldBlockCountsAndFiresTheHolyRayBack()
+    {
+        Start();
+        PlacePlayer(3, 3, 3, 3);
+        Learn("hasShield");
+        Learn("hasHolyShield");
+        var archer = Spawn(2, 3, 5);
+
+        // A step south keeps the player in the archer's line; its arrow is blocked.
+        Click(3, 2);
+        Type("wait 2");
+        Assert.Equal(1, scene.Manager.shieldBlocks);
+        Assert.Equal(1, ES2.Load<int>("main.txt?tag=shieldBlocks"));
+        Assert.Equal(3, scene.Player.healthPoints);
+        Assert.False(archer.hasSpawn);
+        Click(3, 3);
+        Type("wait 1");
+        Assert.Equal(Scene.PointOf(3, 3), scene.Player.currentPositionCell);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ACharacterDrawsInTheSortingOrderOfItsCell()
     {
         Start();
