@@ -87,6 +87,12 @@ public partial class Character : MonoBehaviour
             // position.
             yield return new WaitUntil(() => !LeanTween.isTweening(gameObject));
 
+            // A walk that reaches a chest opens it.
+            if (thisCell.GetComponent<WalkableNodeCell>().isChest)
+            {
+              gameGenerator.OpenChest(thisCell.GetComponent<WalkableNodeCell>());
+            }
+
             string chargeString = "CHARGE!";
             // Language index 0, 1 and 2 each pick a string. Any other index keeps the first
             // string.

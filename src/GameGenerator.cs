@@ -118,20 +118,15 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         var path = grid.AStar(player.currentPositionCell, point, (p, q) => p.DistanceFrom(q), isAccessible, (p, q) => 1);
         if (path == null) return;
 
-        // The walk reaches the chest now when it is next to the player or the floor is cleared.
-        if (grid[point].GetComponent<WalkableNodeCell>().isChest && (PointIsMyNeighbour(point) || NoEnemiesNPC()))
-        {
-            OpenChest(grid[point].GetComponent<WalkableNodeCell>());
-        }
-
         player.SetMoveCharacter(path);
     }
 
     /// <summary>
     /// The chest gives one pack of a random equipment (0 bolts, 1 knives, 2 holy grenade, 3 stun
     /// grenade, as IncreaseNumberOfGivenEquipmentNumber counts them) and leaves a plain floor cell.
+    /// Opened by the player's walk when it steps onto the chest.
     /// </summary>
-    private void OpenChest(WalkableNodeCell chestCell)
+    public void OpenChest(WalkableNodeCell chestCell)
     {
         chestCell.isChest = false;
         chestCell.isWalkable = true;

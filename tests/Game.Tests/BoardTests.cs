@@ -232,6 +232,17 @@ public class BoardTests : GameTest
         Assert.Contains("ChestInfoText \"+", shown);
         Type("wait 3");
         Assert.False(scene.Manager.ChestInfoText.activeSelf);
+
+        // The first step's side attack kills the last enemy, and the walk goes on onto the chest.
+        Board(Middle);
+        Spawn(1, Middle + FlatHexPoint.NorthWest);
+        Cell(North(2)).isChest = true;
+        Click(North(2));
+        Type("wait 2");
+        Assert.Equal(0, SpawnedEnemies);
+        Assert.Equal(North(2), scene.Player.currentPositionCell);
+        Assert.False(Cell(North(2)).isChest);
+        Assert.True(scene.Manager.ChestInfoText.activeSelf);
     }
 
     [Theory]
