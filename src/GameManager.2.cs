@@ -286,6 +286,8 @@ public partial class GameManager : MonoBehaviour
             magicShieldCooldown = ES2.Load<int>("game.txt?tag=magicShieldCooldown");
 
             dungeonChoosen = ES2.Load<int>("game.txt?tag=dungeonChoosen");
+            // A Retry of the continued run offers the same loadout points as PressPlayDungeon.
+            ResetLoadout();
             currentExperiencePoints = ES2.Load<int>("game.txt?tag=PlayerXP");
             currentDungeonLevel = ES2.Load<int>("game.txt?tag=currentLevel");
             Player1.GetComponent<Character>().healthPoints = ES2.Load<int>("game.txt?tag=PlayerHealth");
@@ -333,6 +335,7 @@ public partial class GameManager : MonoBehaviour
         Boss1HealthHolder.SetActive(false);
         Boss2HealthHolder.SetActive(false);
         Boss3HealthHolder.SetActive(false);
+        Boss4HealthHolder.SetActive(false);
         backgroundImage.SetActive(false);
         CompanyName.SetActive(false);
         PutGameStuff(false);
@@ -457,6 +460,7 @@ public partial class GameManager : MonoBehaviour
         Boss1HealthHolder.SetActive(false);
         Boss2HealthHolder.SetActive(false);
         Boss3HealthHolder.SetActive(false);
+        Boss4HealthHolder.SetActive(false);
         backgroundImage.SetActive(false);
         CompanyName.SetActive(false);
         PutGameStuff(false);

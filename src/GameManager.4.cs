@@ -782,6 +782,7 @@ public partial class GameManager : MonoBehaviour
         Boss1HealthHolder.SetActive(false);
         Boss2HealthHolder.SetActive(false);
         Boss3HealthHolder.SetActive(false);
+        Boss4HealthHolder.SetActive(false);
         backgroundImage.SetActive(false);
         CompanyName.SetActive(false);
         PutGameStuff(false);
@@ -933,9 +934,26 @@ public partial class GameManager : MonoBehaviour
         isTraining = false;
         dungeonChoosen = dungeonNumber;
 
-        // Each run starts with no packs and the loadout points of SetValues, plus one for each of
-        // dungeons 1 to 3 already cleared, as their boost tooltips promise.
         SetValues();
+        ResetLoadout();
+
+        lavaAmbientAudio.Play();
+
+        // From here on the same fade and set-up as Retry.
+        RetryFader.GetComponent<Image>().color = new Color(0,0,0,0);
+        RetryFader.SetActive(true);
+        UnSelectAnyButton();
+        LeanTween.alpha(RetryFader.GetComponent<RectTransform>(), 1.0f, 0.5f).setEase(LeanTweenType.easeInOutCirc);
+        StartCoroutine("SetRetryFaderOut");
+    }
+
+    /// <summary>
+    /// Every run, started or continued, starts with no packs and 3 loadout points, plus one for
+    /// each of dungeons 1 to 3 already cleared, as their boost tooltips promise.
+    /// </summary>
+    void ResetLoadout()
+    {
+        maxLoadoutPoints = 3;
         if (hasDungeon1Done == true)
             maxLoadoutPoints++;
         if (hasDungeon2Done == true)
@@ -965,15 +983,6 @@ public partial class GameManager : MonoBehaviour
             IncreaseLoadoutButtons[i].GetComponent<Button>().interactable = true;
             DecreaseLoadoutButtons[i].GetComponent<Button>().interactable = false;
         }
-
-        lavaAmbientAudio.Play();
-
-        // From here on the same fade and set-up as Retry.
-        RetryFader.GetComponent<Image>().color = new Color(0,0,0,0);
-        RetryFader.SetActive(true);
-        UnSelectAnyButton();
-        LeanTween.alpha(RetryFader.GetComponent<RectTransform>(), 1.0f, 0.5f).setEase(LeanTweenType.easeInOutCirc);
-        StartCoroutine("SetRetryFaderOut");
     }
 
     /// <summary>

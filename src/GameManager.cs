@@ -798,8 +798,8 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starting values of the ranges, the icon slots, the skill prices and the loadout. The
-    /// dungeon boosts are added to the loadout points when a run starts, once the saves are read.
+    /// Starting values of the ranges, the icon slots and the skill prices. The loadout points are
+    /// set by ResetLoadout when a run starts, once the saves are read.
     /// </summary>
     void SetValues()
     {
@@ -815,10 +815,6 @@ public partial class GameManager : MonoBehaviour
         // XP price of skills 0 to 18, in the order of the cases of PressLearnSkill: the five
         // consumables, max health, then the one-time unlocks.
         skillListPrice = new int[] { 1, 1, 1, 1, 1, 2, 3, 2, 2, 3, 3, 2, 2, 3, 3, 4, 4, 4, 5 };
-
-        // Loadout points before the boosts of the dungeons already cleared.
-        maxLoadoutPoints = 3;
-        remainingLoadoutPoints = maxLoadoutPoints;
     }
 
     /// <summary>

@@ -54,7 +54,9 @@ public class DungeonTests : GameTest
     public void TrainingOneIsPlayedToItsStairsIntoTrainingTwo()
     {
         Start();
+        scene.Manager.SetBoss4Health(14);
         Type("press PressPlayTraining", "wait 1.2");
+        Assert.False(scene.Manager.Boss4HealthHolder.activeSelf);
         Assert.Equal(new[] { 28, 41, 43 }, Spawned.Select(e => e.currentPositionCell).Select(p => ChildOf(p)).OrderBy(c => c));
         Assert.All(Spawned, e => Assert.Equal(9, e.typeOfCharacter));
         Assert.Equal(Point(6), scene.Player.currentPositionCell);

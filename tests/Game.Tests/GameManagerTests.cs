@@ -288,6 +288,30 @@ public class GameManagerTests : GameTest
     }
 
     [Fact]
+    public void AContinuedRunRetriedAfterDeathHasTheBoostsAndNoBossBarLeft()
+    {
+        Cleared(1);
+        Start();
+        StartRun(0);
+        Type("press PressStartDungeon", "wait 0.5", "press PressSaveAndQuitToMenu", "wait 2");
+        Start();
+
+        // The bar of the dungeon 4 boss, left up by an earlier fight, goes with the continue and the retry.
+        manager.SetBoss4Health(14);
+        Type("press PressContinueButton", "wait 1.5");
+        Assert.False(manager.Boss4HealthHolder.activeSelf);
+        manager.SetBoss4Health(14);
+        scene.Player.healthPoints = 1;
+        scene.Player.GetHitFrom(scene.Enemies.First(e => e.hasSpawn).gameObject, 1, 2);
+        Assert.Contains("LosePanel", Type("wait 2", "show"));
+
+        Type("press Retry", "wait 1.2");
+        Assert.Equal("Remaining points: <color=#FF7900FF>4</color>", TextOf(manager.RemainingLoadoutPointsShow));
+        Assert.False(manager.Boss4HealthHolder.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheWinPanelLeadsBackToTheMenuAndTheNextRunHasTheBoost()
     {
         Start();
