@@ -33,7 +33,7 @@ public class Scene
         { "Dungeon4Panel", "NewGamePanel" }, { "ButtonBackDungeons", "NewGamePanel" }, { "ButtonPlayDungeons", "NewGamePanel" },
         { "ButtonJump", "GameplayUIHolder" }, { "ButtonKnives", "GameplayUIHolder" }, { "ButtonCrossbow", "GameplayUIHolder" },
         { "ButtonExplosiveGrenade", "GameplayUIHolder" }, { "ButtonStunGrenade", "GameplayUIHolder" },
-        { "ButtonSkills", "GameplayUIHolder" }, { "ChestInfoText", "GameplayUIHolder" },
+        { "ButtonSkills", "GameplayUIHolder" },
         { "buttonRecharge", "SkillsPanel" }, { "buttonBasic", "SkillsPanel" }, { "buttonSpecial", "SkillsPanel" },
         { "experiencePointsShow", "SkillsPanel" }, { "skillCostShows", "SkillsPanel" },
         { "skillListButtons", "SkillsPanel" },
