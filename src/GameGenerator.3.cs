@@ -28,10 +28,9 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             #region ruta norte-sur 
             for (int i = 0; i < walkPerRound; i++)
             {
-                // The i > 0 test sends the first pass to the else branch, so the cell next to the
-                // character is stepped over and never added. With walkPerRound 4, the cells added
-                // along this line are the ones 2, 3 and 4 steps away.
-                if (GetGrid().Contains(pointCharacter + FlatHexPoint.North) && i > 0)
+                // The first pass looks at the cell next to the character. With walkPerRound 4, the
+                // cells added along this line are the ones 1 to 4 steps away.
+                if (GetGrid().Contains(pointCharacter + FlatHexPoint.North))
                 {//si contiene el punto a calcular y no es el punto en el que está
                     // Every cell in the grid is expected to carry a WalkableNodeCell component,
                     // since the lava flag is read from it.
@@ -49,8 +48,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                         // enemy test is repeated to tell the two apart. Lava is not added, but the
                         // walk carries on past it. An enemy ends this direction, and the enemy's
                         // own cell is not added. For example, with 4 passes and lava 3 steps away,
-                        // the cells 2 and 4 steps away are added. With an enemy 3 steps away
-                        // instead, only the cell 2 steps away is added.
+                        // the cells 1, 2 and 4 steps away are added. With an enemy 3 steps away
+                        // instead, only the cells 1 and 2 steps away are added.
                         if (!HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.North))
                         {//si hay lava
                             pointCharacter = pointCharacter + FlatHexPoint.North;//para acortar el coste computacional, el punto actual se actualiza si había lava
@@ -62,10 +61,8 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
                     }
                 }
                 else {
-                    // This branch covers the first pass and any cell outside the grid. In both
-                    // cases the point moves on without adding anything. An enemy in that cell
-                    // still ends the line, even on the first pass, so an enemy next to the
-                    // character blocks the whole direction.
+                    // This branch covers any cell outside the grid. The point moves on without
+                    // adding anything.
                     if (!HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.North))
                     {//si no lo contiene, suma la casilla pero no el punto, ya que no está dentro de las casillas walkable
                         pointCharacter = pointCharacter + FlatHexPoint.North;
@@ -84,7 +81,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             #region ruta noroeste-suroeste
             for (int i = 0; i < walkPerRound; i++)
             {
-                if (GetGrid().Contains(pointCharacter + FlatHexPoint.NorthWest) && i > 0)
+                if (GetGrid().Contains(pointCharacter + FlatHexPoint.NorthWest))
                 {//si contiene el punto a calcular y no es el punto en el que está
                     if (!GetGrid()[pointCharacter + FlatHexPoint.NorthWest].GetComponent<WalkableNodeCell>().isLava
                         && !HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.NorthWest))
@@ -121,7 +118,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             #region ruta noreste-sureste
             for (int i = 0; i < walkPerRound; i++)
             {
-                if (GetGrid().Contains(pointCharacter + FlatHexPoint.NorthEast) && i > 0)
+                if (GetGrid().Contains(pointCharacter + FlatHexPoint.NorthEast))
                 {//si contiene el punto a calcular y no es el punto en el que está
                     if (!GetGrid()[pointCharacter + FlatHexPoint.NorthEast].GetComponent<WalkableNodeCell>().isLava
                         && !HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.NorthEast))
@@ -158,7 +155,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             #region ruta sur-norte
             for (int i = 0; i < walkPerRound; i++)
             {
-                if (GetGrid().Contains(pointCharacter + FlatHexPoint.South) && i > 0)
+                if (GetGrid().Contains(pointCharacter + FlatHexPoint.South))
                 {//si contiene el punto a calcular y no es el punto en el que está
                     if (!GetGrid()[pointCharacter + FlatHexPoint.South].GetComponent<WalkableNodeCell>().isLava 
                         && !HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.South))
@@ -195,7 +192,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             #region ruta suroeste-noreste
             for (int i = 0; i < walkPerRound; i++)
             {
-                if (GetGrid().Contains(pointCharacter + FlatHexPoint.SouthWest) && i > 0)
+                if (GetGrid().Contains(pointCharacter + FlatHexPoint.SouthWest))
                 {//si contiene el punto a calcular y no es el punto en el que está
                     if (!GetGrid()[pointCharacter + FlatHexPoint.SouthWest].GetComponent<WalkableNodeCell>().isLava
                         && !HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.SouthWest))
@@ -232,7 +229,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             #region ruta sureste-noroeste
             for (int i = 0; i < walkPerRound; i++)
             {
-                if (GetGrid().Contains(pointCharacter + FlatHexPoint.SouthEast) && i > 0)
+                if (GetGrid().Contains(pointCharacter + FlatHexPoint.SouthEast))
                 {//si contiene el punto a calcular y no es el punto en el que está
                     if (!GetGrid()[pointCharacter + FlatHexPoint.SouthEast].GetComponent<WalkableNodeCell>().isLava
                         && !HasEnemyInPointAndSpawned(pointCharacter + FlatHexPoint.SouthEast))

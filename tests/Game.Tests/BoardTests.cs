@@ -248,6 +248,7 @@ public class BoardTests : GameTest
     [Theory]
     [InlineData(1, 1, 0, "hit")]
     [InlineData(1, 3, 0, "closer")]
+    [InlineData(2, 1, 0, "hit")]
     [InlineData(2, 3, 0, "hit")]
     [InlineData(3, 2, 0, "hit")]
     [InlineData(4, 3, 2, "summons 1")]
