@@ -168,6 +168,8 @@ public partial class Character : MonoBehaviour
 
         heroBodyPart1.transform.localPosition = new Vector3(-1.60f, 2.60f, 0f);
 
+        heroBodyPart1.transform.localRotation = Quaternion.identity;
+
         heroBodyPart1.SetActive(true);
 
         // Burning is slower. The fade runs from 0.75s to 1.5s, matching the disable delay below.
