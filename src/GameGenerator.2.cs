@@ -494,6 +494,11 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             cont++;
         }
 
+        // With no such cell the boss jumps in place.
+        if (pointsReturnList.Count == 0)
+        {
+            return fromThisPoint;
+        }
 
         return pointsReturnList.RandomItem();
 
