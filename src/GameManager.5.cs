@@ -275,6 +275,9 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     void ButtonSelectedOn(int buttonNumber)
     {
+        // A pending unselect's fade-out and deactivation would hide this selection.
+        StopCoroutine("SetInactiveButtonSelection");
+        LeanTween.cancel(ButtonSelected);
         // Reset to transparent so the 0.2 second fade-in always starts from zero alpha.
         ButtonSelected.GetComponent<Image>().color = new Color32(255, 255, 255, 0);
         ButtonSelected.SetActive(true);
