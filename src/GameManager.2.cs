@@ -562,6 +562,7 @@ public partial class GameManager : MonoBehaviour
         tutknivesHits = 0;
         tutholyGrenadesUse = 0;
         tutstunGrenadesUse = 0;
+        tutjump = 0;
 
         // The stage-1 checkmarks are reset while the screen is black, so a later return to stage 1
         // starts unmarked.

@@ -100,6 +100,8 @@ public class DungeonTests : GameTest
         // Training 1's stairs count the first floor done, then lead here.
         Type("press PressPlayTraining", "wait 1.2");
         scene.Manager.trainingDungeonNumber = 1;
+        // A jump left counted by an earlier training that was quit in stage 2 counts for nothing here.
+        scene.Manager.tutjump = 1;
         Type("press GoToDungeonTraining2", "wait 1.2");
 
         // Three bolts from the start at the dummy four cells north, on 38.
