@@ -31,7 +31,7 @@ public class GameGenerator : GridBehaviour<FlatHexPoint> {
     int[] candidates = { 128, 144, 192 };
 
     // Stacked hexagons height
-    private float heightStep = (float)0.5;
+    private float heightStep = 0.5f;
 
     // Colors
     private int[] colors = { Color.YELLOW, Color.BLUE, Color.RED };
