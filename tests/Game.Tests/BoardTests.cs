@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The board (issue 6): the player's click and the enemies' turn, on a loaded scene with the player
+/// The board: the player's click and the enemies' turn, on a loaded scene with the player
 /// and the enemies put in place through the game's own public methods.
 /// </summary>
 public class BoardTests : GameTest

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The dungeons GameGenerator builds (issue 7): both trainings, the campaign's levels with their
+/// The dungeons GameGenerator builds: both trainings, the campaign's levels with their
 /// boss and ending, and a run saved and continued.
 /// </summary>
 public class DungeonTests : GameTest

@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// GameManager's menus, settings, language, loadout, campaign start, level change and way back to
-/// the menu (issue 8).
+/// the menu.
 /// </summary>
 public class GameManagerTests : GameTest
 {
