@@ -696,25 +696,25 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void FullScreenChange1()
     {
-        bool a = isFullScreenToogler1.GetComponent<Toggle>().isOn;
+        bool isFullscreen = isFullScreenToogler1.GetComponent<Toggle>().isOn;
         // The value is saved before it is applied, so the stored setting matches even if applying
         // it has no visible effect.
-        ES2.Save(a, "main.txt?tag=isFullscreen");
-        SetIsFullScreen(a);
+        ES2.Save(isFullscreen, "main.txt?tag=isFullscreen");
+        SetIsFullScreen(isFullscreen);
     }
 
     public void FullScreenChange2()
     {
-        bool a = isFullScreenToogler2.GetComponent<Toggle>().isOn;
-        ES2.Save(a, "main.txt?tag=isFullscreen");
-        SetIsFullScreen(a);
+        bool isFullscreen = isFullScreenToogler2.GetComponent<Toggle>().isOn;
+        ES2.Save(isFullscreen, "main.txt?tag=isFullscreen");
+        SetIsFullScreen(isFullscreen);
     }
 
     public void FullScreenChange3()
     {
-        bool a = isFullScreenToogler3.GetComponent<Toggle>().isOn;
-        ES2.Save(a, "main.txt?tag=isFullscreen");
-        SetIsFullScreen(a);
+        bool isFullscreen = isFullScreenToogler3.GetComponent<Toggle>().isOn;
+        ES2.Save(isFullscreen, "main.txt?tag=isFullscreen");
+        SetIsFullScreen(isFullscreen);
     }
 
     /// <summary>
@@ -723,49 +723,49 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void SoundFXSlider1Change()
     {
-        float a = SoundFXSlider1.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=soundFX");
-        SetSoundWithValue(a);
+        float currentValueSound = SoundFXSlider1.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=soundFX");
+        SetSoundWithValue(currentValueSound);
     }
 
     public void SoundFXSlider2Change()
     {
-        float a = SoundFXSlider2.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=soundFX");
-        SetSoundWithValue(a);
+        float currentValueSound = SoundFXSlider2.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=soundFX");
+        SetSoundWithValue(currentValueSound);
     }
     public void SoundFXSlider3Change()
     {
-        float a = SoundFXSlider3.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=soundFX");
-        SetSoundWithValue(a);
+        float currentValueSound = SoundFXSlider3.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=soundFX");
+        SetSoundWithValue(currentValueSound);
     }
 
     public void AmbientFXSlider1Change()
     {
-        float a = AmbientSoundSlider1.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=ambientFX");
-        SetAmbientWithValue(a);
+        float currentValueSound = AmbientSoundSlider1.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=ambientFX");
+        SetAmbientWithValue(currentValueSound);
     }
 
     public void AmbientFXSlider2Change()
     {
-        float a = AmbientSoundSlider2.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=ambientFX");
-        SetAmbientWithValue(a);
+        float currentValueSound = AmbientSoundSlider2.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=ambientFX");
+        SetAmbientWithValue(currentValueSound);
     }
 
     public void AmbientFXSlider3Change()
     {
-        float a = AmbientSoundSlider3.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=ambientFX");
-        SetAmbientWithValue(a);
+        float currentValueSound = AmbientSoundSlider3.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=ambientFX");
+        SetAmbientWithValue(currentValueSound);
     }
 
     public void MusicFXSlider1Change()
     {
-        float a = MusicSlider1.GetComponent<Slider>().value;
-        ES2.Save(a, "main.txt?tag=musicFX");
-        SetMusicWithValue(a);
+        float currentValueSound = MusicSlider1.GetComponent<Slider>().value;
+        ES2.Save(currentValueSound, "main.txt?tag=musicFX");
+        SetMusicWithValue(currentValueSound);
     }
 }
