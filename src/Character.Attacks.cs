@@ -41,7 +41,7 @@ public partial class Character : MonoBehaviour
         LeanTween.move(this.gameObject, vectorDestination, 0.12f).setLoopPingPong(1);
 
         Vector3 differenceVector = vectorDestination - transform.position;
-        var angle = Mathf.Atan2(differenceVector.y, (float)differenceVector.x) * Mathf.Rad2Deg;
+        var angle = Mathf.Atan2(differenceVector.y, differenceVector.x) * Mathf.Rad2Deg;
         Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
         // Type 9 is the training dummy; it shows its own hit effect and always uses the first
@@ -122,7 +122,7 @@ public partial class Character : MonoBehaviour
         LeanTween.move(this.gameObject, vectorDestination, 0.12f).setLoopPingPong(1);
 
         Vector3 differenceVector = vectorDestination - transform.position;
-        var angle = Mathf.Atan2(differenceVector.y, (float)differenceVector.x) * Mathf.Rad2Deg;
+        var angle = Mathf.Atan2(differenceVector.y, differenceVector.x) * Mathf.Rad2Deg;
         Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         // Hit sound and blood are skipped only when the target is the player holding a ready angel
         // shield; that same condition at the hit step below consumes the shield instead of dealing
@@ -711,7 +711,7 @@ public partial class Character : MonoBehaviour
             this.transform.SetLocalRotationY(180);
         }
         
-        var angle = Mathf.Atan2(differenceVector.y, (float)differenceVector.x) * Mathf.Rad2Deg;
+        var angle = Mathf.Atan2(differenceVector.y, differenceVector.x) * Mathf.Rad2Deg;
         Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         boss1WeaponProjectile.transform.rotation = rotation;
         boss1WeaponProjectile.SetActive(true);
@@ -840,7 +840,7 @@ public partial class Character : MonoBehaviour
             this.transform.SetLocalRotationY(180);
         }
         
-        var angle = Mathf.Atan2(differenceVector.y, (float)differenceVector.x) * Mathf.Rad2Deg;
+        var angle = Mathf.Atan2(differenceVector.y, differenceVector.x) * Mathf.Rad2Deg;
         Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         boss4WitchWeaponProjectile.transform.rotation = rotation;
         boss4WitchWeaponProjectile.SetActive(true);

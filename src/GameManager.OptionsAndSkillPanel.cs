@@ -233,7 +233,7 @@ public partial class GameManager : MonoBehaviour
         ES2.Save(true, "main.txt?tag=hasSavedGame");
 
         ButtonContinue.GetComponent<Button>().interactable = true;
-        ButtonContinue.transform.GetChild(0).GetComponent<Text>().color = new Color(0.941176474f, 0.941176474f, 0.941176474f, 1);
+        ButtonContinue.transform.GetChild(0).GetComponent<Text>().color = new Color(240f / 255f, 240f / 255f, 240f / 255f, 1);
 
         ES2.Save(magicShieldCooldown, "game.txt?tag=magicShieldCooldown");
         ES2.Save(jumpCooldown, "game.txt?tag=jumpCooldown");
@@ -282,7 +282,7 @@ public partial class GameManager : MonoBehaviour
         gameGenerator.SaveNPC();
 
         ButtonContinue.GetComponent<Button>().interactable = true;
-        ButtonContinue.transform.GetChild(0).GetComponent<Text>().color = new Color(0.941176474f, 0.941176474f, 0.941176474f, 1);
+        ButtonContinue.transform.GetChild(0).GetComponent<Text>().color = new Color(240f / 255f, 240f / 255f, 240f / 255f, 1);
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public partial class GameManager : MonoBehaviour
     // player1
     public GameObject Player1;
     public GameObject[] playerHealthHearts;
-    public Sprite[    ] spritesHearts;
+    public Sprite[] spritesHearts;
     
     // titles
     public GameObject backgroundImage;
