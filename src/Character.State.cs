@@ -363,7 +363,7 @@ public partial class Character : MonoBehaviour {
     /// Same setup as the single-argument overload, but health comes from hp. The spawn timer is
     /// taken only for types 4, 5, 8 and 10.
     /// </summary>
-    public void SetTypeOfCharacter(int typeOfCharacter, int hp, int spawnTimeOfSomething)
+    public void SetTypeOfCharacter(int typeOfCharacter, int hp, int spawnTimer)
     {
         characterMainSprite.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
         characterMainSprite.SetActive(true);
@@ -392,13 +392,13 @@ public partial class Character : MonoBehaviour {
                 characterMainSprite.GetComponent<SpriteRenderer>().sprite = characterSprites[3];
                 characterWeaponSprite.SetActive(false);
                 healthPoints = hp;
-                spawnDemonTimer = spawnTimeOfSomething;
+                spawnDemonTimer = spawnTimer;
                 break;
             case 5:  //demon harasser
                 characterMainSprite.GetComponent<SpriteRenderer>().sprite = characterSprites[4];
                 characterWeaponSprite.SetActive(false);
                 healthPoints = hp;
-                spawnDemonTimer = spawnTimeOfSomething;
+                spawnDemonTimer = spawnTimer;
                 break;
             case 6:  //demon boss 1
                 characterMainSprite.GetComponent<SpriteRenderer>().sprite = characterSprites[5];
@@ -418,13 +418,13 @@ public partial class Character : MonoBehaviour {
                 characterWeaponSprite.SetActive(false);
                 healthPoints = hp;
                 gameManager.SetBoss3Health(healthPoints);
-                spawnDemonTimer = spawnTimeOfSomething;
+                spawnDemonTimer = spawnTimer;
                 break;
             case 9:  //demon Meat
                 characterMainSprite.GetComponent<SpriteRenderer>().sprite = characterSprites[8];
                 characterWeaponSprite.SetActive(false);
                 // Type 9 keeps a fixed 1000 health and a zero spawn timer here too, ignoring hp
-                // and spawnTimeOfSomething.
+                // and spawnTimer.
                 healthPoints = 1000;
                 spawnDemonTimer = 0;
                 break;
@@ -433,7 +433,7 @@ public partial class Character : MonoBehaviour {
                 characterWeaponSprite.SetActive(false);
                 healthPoints = hp;
                 gameManager.SetBoss4Health(healthPoints);
-                spawnDemonTimer = spawnTimeOfSomething;
+                spawnDemonTimer = spawnTimer;
                 break;
             case 11:
                 characterMainSprite.GetComponent<SpriteRenderer>().sprite = characterSprites[10];

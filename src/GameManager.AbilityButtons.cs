@@ -832,11 +832,11 @@ public partial class GameManager : MonoBehaviour
                 PlayerMessageTexts[i].GetComponent<TextMeshPro>().text = message;
                 // Placed on the "upground" sorting layer.
                 PlayerMessageTexts[i].GetComponent<MeshRenderer>().sortingLayerName = "upground";
-                // Opacity is restored because a reused entry was left faded out by SetValue.
+                // Opacity is restored because a reused entry was left faded out by FadePlayerText.
                 PlayerMessageTexts[i].GetComponent<TextMeshPro>().color = new Color32(255, 255, 255, 255);
                 PlayerMessageTexts[i].SetActive(true);
                 LeanTween.move(PlayerMessageTexts[i], PlayerMessageTexts[i].transform.position + new Vector3(0, 45, 0), 1f);
-                StartCoroutine(SetValue(PlayerMessageTexts[i], 1f));
+                StartCoroutine(FadePlayerText(PlayerMessageTexts[i], 1f));
                 // Both coroutines last 1 second, so the text is disabled, and returned to the
                 // pool, as its fade ends.
                 StartCoroutine(DisablePlayerText(PlayerMessageTexts[i]));
@@ -847,16 +847,16 @@ public partial class GameManager : MonoBehaviour
         
     }
 
-    IEnumerator SetValue(GameObject textToFade, float fadeTime)
+    IEnumerator FadePlayerText(GameObject textToFade, float fadeTime)
     {
-        float metricTimer = 0;
-        while (metricTimer < fadeTime)
+        float elapsedTime = 0;
+        while (elapsedTime < fadeTime)
         {
             // Alpha falls linearly from 1 to 0, e.g. 0.5 halfway through. The loop ends before the
             // final step, so the last frame drawn may be slightly above zero.
-            textToFade.GetComponent<TextMeshPro>().color = new Color(1f, 1f, 1f, 1f - Mathf.Lerp(0f, 1f, (metricTimer/fadeTime)));
+            textToFade.GetComponent<TextMeshPro>().color = new Color(1f, 1f, 1f, 1f - Mathf.Lerp(0f, 1f, (elapsedTime/fadeTime)));
             yield return null;
-            metricTimer += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
         }
     }
 
