@@ -528,7 +528,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     public void SpawnGroupsOfEnemies(int quantityToSpawn, int typeOfEnemy)
     {
         // Only these child indices are sampled for group spawns.
-        int[] idExceptList = { 10, 16, 17, 23,24,
+        int[] spawnCellIds = { 10, 16, 17, 23,24,
         25,31,32,33,34,35,36,37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49, 50, 51, 52, 53,
         54, 55, 56, 57, 58, 59, 60, 61, 62, 63, 64, 65, 66, 67, 68, 69, 70, 71, 72, 73, 74, 75, 76,
         77, 78, 79, 80, 81, 82, 83, 84, 85, 86, 87};
@@ -540,7 +540,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
         // retrying.
         while (cont < quantityToSpawn)
         {
-            int randomInt = idExceptList[UnityEngine.Random.Range(0, idExceptList.Length)];
+            int randomInt = spawnCellIds[UnityEngine.Random.Range(0, spawnCellIds.Length)];
             if (transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isWalkable && !transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isOcupied && !transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().isChest)
             {
                 for (int i = 0; i < NpcList.Count; i++)
@@ -577,8 +577,6 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
     /// </summary>
     public void SpawnEnemyAt(int typeOfEnemy, int idLocation)
     {
-        int randomInt = idLocation;
-
 
         for (int i = 0; i < NpcList.Count; i++)
         {
@@ -587,10 +585,10 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             {
                 NpcList[i].GetComponent<Character>().hasSpawn = true;
 
-                NpcList[i].GetComponent<Character>().currentPositionCell = transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().myFlatHexPoint;
-                transform.GetChild(randomInt).gameObject.GetComponent<WalkableNodeCell>().isOcupied = true;
-                NpcList[i].transform.position = gameObject.transform.GetChild(randomInt).transform.position + characterVecCompensator;
-                NpcList[i].GetComponent<Character>().SetSortingLayer(transform.GetChild(randomInt).GetComponent<WalkableNodeCell>().gameSprite.GetComponent<SpriteRenderer>().sortingOrder);
+                NpcList[i].GetComponent<Character>().currentPositionCell = transform.GetChild(idLocation).GetComponent<WalkableNodeCell>().myFlatHexPoint;
+                transform.GetChild(idLocation).gameObject.GetComponent<WalkableNodeCell>().isOcupied = true;
+                NpcList[i].transform.position = gameObject.transform.GetChild(idLocation).transform.position + characterVecCompensator;
+                NpcList[i].GetComponent<Character>().SetSortingLayer(transform.GetChild(idLocation).GetComponent<WalkableNodeCell>().gameSprite.GetComponent<SpriteRenderer>().sortingOrder);
                 NpcList[i].GetComponent<Character>().SetTypeOfCharacter(typeOfEnemy);
                 return;
             }
