@@ -325,10 +325,10 @@ public partial class Character : MonoBehaviour
         // The grid cell of the target is raised by 25 units, and that position is what the
         // projectile aims at; the same offset is used by the warlock, boss and witch attacks and
         // the grenade.
-        Vector3 spawnLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
+        Vector3 targetLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
                                     .gameObject.transform.position +
                                 new Vector3(0, 25, 0);
-        StartCoroutine(FireArrow(spawnLocation, targetNPC));
+        StartCoroutine(FireArrow(targetLocation, targetNPC));
     }
 
     private IEnumerator FireArrow(Vector3 targetLocation, GameObject targetNPC)
@@ -486,10 +486,10 @@ public partial class Character : MonoBehaviour
 
     public void FireMagicWarlock(GameObject targetNPC)
     {
-        Vector3 spawnLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
+        Vector3 targetLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
                                     .gameObject.transform.position +
                                 new Vector3(0, 25, 0);
-        StartCoroutine(FireDemonMagicOn(spawnLocation, targetNPC));
+        StartCoroutine(FireDemonMagicOn(targetLocation, targetNPC));
     }
 
 
@@ -681,10 +681,10 @@ public partial class Character : MonoBehaviour
 
     public void FireBossWeapon1(GameObject targetNPC)
     {
-        Vector3 spawnLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
+        Vector3 targetLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
                                     .gameObject.transform.position +
                                 new Vector3(0, 25, 0);
-        StartCoroutine(FireDemonBoss1Weapon(spawnLocation, targetNPC));
+        StartCoroutine(FireDemonBoss1Weapon(targetLocation, targetNPC));
     }
 
 
@@ -808,10 +808,10 @@ public partial class Character : MonoBehaviour
     
     public void FireBossWitchWeapon(GameObject targetNPC)
     {
-        Vector3 spawnLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
+        Vector3 targetLocation = gameGenerator.GetGrid()[targetNPC.GetComponent<Character>().currentPositionCell]
                                     .gameObject.transform.position +
                                 new Vector3(0, 25, 0);
-        StartCoroutine(FireWitchBossWeapon(spawnLocation, targetNPC));
+        StartCoroutine(FireWitchBossWeapon(targetLocation, targetNPC));
     }
 
 
@@ -889,9 +889,9 @@ public partial class Character : MonoBehaviour
     public void SendHE(FlatHexPoint thisPoint)
     {
         gameManager.grenadeThrow.Play();
-        Vector3 spawnLocation = gameGenerator.GetGrid()[thisPoint]
+        Vector3 targetLocation = gameGenerator.GetGrid()[thisPoint]
                                     .gameObject.transform.position +
                                 new Vector3(0, 25, 0);
-        StartCoroutine(ThrowHEat(spawnLocation, thisPoint));
+        StartCoroutine(ThrowHEat(targetLocation, thisPoint));
     }
 }

@@ -408,11 +408,11 @@ public partial class Character : MonoBehaviour
             {
               gameManager.stairsDownAudio.Play();
               // The 100 bonus is kept only when every enemy is gone.
-              int modifier4 = 100;
+              int clearBonus = 100;
 
               if (!gameGenerator.NoEnemiesNPC())
               {
-                modifier4 = 0;
+                clearBonus = 0;
               }
 
               gameGenerator.StopCounting();
@@ -420,7 +420,7 @@ public partial class Character : MonoBehaviour
               // Floor score adds hit score, moves score, the dungeon time counter and the clear
               // bonus to the running total. For example 500 + 30 + 40 + 60 + 100 = 730 when no
               // enemies remain.
-              gameManager.SetCurrentScore(gameManager.GetCurrentScore() + currentBeingHitScore + currentNumberOfMovesScore + gameGenerator.GetDungeonTimeCounter() + modifier4);
+              gameManager.SetCurrentScore(gameManager.GetCurrentScore() + currentBeingHitScore + currentNumberOfMovesScore + gameGenerator.GetDungeonTimeCounter() + clearBonus);
                         // move player
                         FadeAwayPlayer();
 

@@ -745,8 +745,7 @@ public partial class GameGenerator : GridBehaviour<FlatHexPoint>
             // maximum, so Range(0, 2) yields 0 or 1, a 50/50 choice between summoning and jumping.
             if (wasAbleToAttackPlayer == false && thisNPC.GetComponent<Character>().GetSpawnDemonTimer() >= 4)
             {
-                var random3 = UnityEngine.Random.Range(0, 2);
-                if (random3 == 0)
+                if (UnityEngine.Random.Range(0, 2) == 0)
                 {
                     wasAbleToAttackPlayer = true;
                     thisNPC.GetComponent<Character>().SendDemonRiserPower(GetRandomPointToSpawnDemon(thisNPC));
