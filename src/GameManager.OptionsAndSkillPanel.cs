@@ -338,11 +338,9 @@ public partial class GameManager : MonoBehaviour
     {
         Boss1HealthHolder.SetActive(true);
 
-        int currentBossHealth = currentHealth;
-
         for (int j = 0; j < Boss1HealthHolder.transform.childCount; j++)
         {
-            if (j < currentBossHealth)
+            if (j < currentHealth)
             {
                 Boss1HealthHolder.transform.GetChild(j).gameObject.SetActive(true);
                 Boss1HealthHolder.transform.GetChild(j).gameObject.GetComponent<Image>().sprite = spritesHearts[0];
@@ -366,11 +364,9 @@ public partial class GameManager : MonoBehaviour
     {
         Boss2HealthHolder.SetActive(true);
 
-        int currentBossHealth = currentHealth;
-
         for (int j = 0; j < Boss2HealthHolder.transform.childCount; j++)
         {
-            if (j < currentBossHealth)
+            if (j < currentHealth)
             {
                 Boss2HealthHolder.transform.GetChild(j).gameObject.SetActive(true);
                 Boss2HealthHolder.transform.GetChild(j).gameObject.GetComponent<Image>().sprite = spritesHearts[0];
@@ -394,11 +390,9 @@ public partial class GameManager : MonoBehaviour
     {
         Boss3HealthHolder.SetActive(true);
 
-        int currentBossHealth = currentHealth;
-
         for (int j = 0; j < Boss3HealthHolder.transform.childCount; j++)
         {
-            if (j < currentBossHealth)
+            if (j < currentHealth)
             {
                 Boss3HealthHolder.transform.GetChild(j).gameObject.SetActive(true);
                 Boss3HealthHolder.transform.GetChild(j).gameObject.GetComponent<Image>().sprite = spritesHearts[0];
@@ -422,11 +416,9 @@ public partial class GameManager : MonoBehaviour
     {
         Boss4HealthHolder.SetActive(true);
 
-        int currentBossHealth = currentHealth;
-
         for (int j = 0; j < Boss4HealthHolder.transform.childCount; j++)
         {
-            if (j < currentBossHealth)
+            if (j < currentHealth)
             {
                 Boss4HealthHolder.transform.GetChild(j).gameObject.SetActive(true);
                 Boss4HealthHolder.transform.GetChild(j).gameObject.GetComponent<Image>().sprite = spritesHearts[0];
