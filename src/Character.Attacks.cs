@@ -359,7 +359,7 @@ public partial class Character : MonoBehaviour
         characterArrowShoot.SetActive(true);
         // The cubic path runs start, raised point above the target, raised point above the start,
         // then target, so the arrow follows an arc rather than a straight line.
-        LTBezierPath ltBezierPath = new LTBezierPath(new Vector3[]
+        LTBezierPath path = new LTBezierPath(new Vector3[]
         {
             characterArrowShoot.transform.position, GetFirstBezierPoint(characterArrowShoot.transform.position, targetLocation, 5), GetSecondBezierPoint(characterArrowShoot.transform.position, targetLocation, 5),
             targetLocation
@@ -367,7 +367,7 @@ public partial class Character : MonoBehaviour
         // Flight time scales with hex distance at 0.07 s per cell, so a target three cells away is
         // reached after 0.21 s, and the wait below uses the same figure so damage lands when the
         // arrow arrives.
-        LeanTween.move(characterArrowShoot, ltBezierPath.pts, 0.07f * distance).setOrientToPath2d(true);
+        LeanTween.move(characterArrowShoot, path.pts, 0.07f * distance).setOrientToPath2d(true);
 
         yield return new WaitForSeconds(0.07f * distance);
 

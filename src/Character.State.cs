@@ -65,14 +65,14 @@ public partial class Character : MonoBehaviour {
         characterGrenadeStun.SetActive(true);
 
 
-        LTBezierPath ltBezierPath = new LTBezierPath(new Vector3[]
+        LTBezierPath path = new LTBezierPath(new Vector3[]
         {
              characterGrenadeStun.transform.position,     GetFirstBezierPoint(characterGrenadeStun.transform.position, targetLocation, 3),    GetSecondBezierPoint(characterGrenadeStun.transform.position, targetLocation, 3),    targetLocation
         });
 
         // The flight time grows with hex distance, e.g. 5 cells take 0.45 s. The wait below uses
         // the same product so the flash fires as the grenade lands.
-        LeanTween.move(characterGrenadeStun, ltBezierPath.pts, 0.09f * movesToMade).setOrientToPath2d(false);
+        LeanTween.move(characterGrenadeStun, path.pts, 0.09f * movesToMade).setOrientToPath2d(false);
 
         // At distance 0 this wait and the tween are both zero length.
         yield return new WaitForSeconds(0.09f * movesToMade);
